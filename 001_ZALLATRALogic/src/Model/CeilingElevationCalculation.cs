@@ -1,0 +1,13 @@
+using ZALLATRA.Logic.Localization;
+
+#nullable enable
+namespace ZALLATRA.Logic.Model;
+
+public enum CeilingElevationCalculation
+{
+    /// <summary>
+    /// Default is value 0, but AppSettings starts with Calculate.
+    /// </summary>
+    Default,
+    Calculate
+}

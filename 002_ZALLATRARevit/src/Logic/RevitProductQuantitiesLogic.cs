@@ -1,0 +1,191 @@
+using Autodesk.Revit.DB.Electrical;
+using ZALLATRA.Logic.Application;
+using ZALLATRA.Logic.Model;
+using ZALLATRA.Logic.Model.RevitProxy;
+using ZALLATRA.Logic.Utils;
+using ZALLATRA.Revit.Async;
+using ZALLATRA.Revit.Documents;
+using ZALLATRA.Revit.Logic.RevitVersions;
+using ZALLATRA.Revit.Utils;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace ZALLATRA.Revit.Logic
+{
+	public class RevitProductQuantitiesLogic
+	{
+		private readonly RevitContext _revitContext;
+		private Autodesk.Revit.DB.Level[] _levels = Array.Empty<Autodesk.Revit.DB.Level>();
+		public RevitProductQuantitiesLogic(RevitContext revitContext)
+		{
+			_revitContext = revitContext;
+		}
+		public async Task<ProductQuantity[]> GetProductsInDocument()
+		{
+			return await RevitTask.RunAsync(() =>
+			{
+				// Must be filled before the queries below run, because GetLevel(Element) searches
+				// this array. Only building storeys are kept, sorted by rising elevation so that
+				// LastOrDefault finds the highest storey at or below a point.
+				_levels = _revitContext.Document
+				 .GetElementsOfClass<Autodesk.Revit.DB.Level>()
+				 .Where(x => (x.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.LEVEL_IS_BUILDING_STORY)?.AsInteger() ?? 0) == 1)
+				 .OrderBy(x=>x.Elevation)
+				 .ToArray();
+
+				IEnumerable<ProductQuantity> cableTrays = _revitContext.Document
+					.GetElementsOfClass<CableTray>()
+					.Where(x => (x.Name.StartsWith("ZALLATRA") || x.Name.StartsWith("ЭСКМ")) && HasPartNr(x))
+					.GroupBy(x => x.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr)?.AsString())
+					.Where(x => !string.IsNullOrWhiteSpace(x.Key))
+					.SelectMany(ProductQuantities);
+
+				IEnumerable<ProductQuantity> familyInstances = _revitContext.Document
+				 .GetElementsOfClass<Autodesk.Revit.DB.FamilyInstance>()
+				 .Where(x => (x.Symbol.FamilyName.StartsWith("ZALLATRA") || x.Symbol.FamilyName.StartsWith("ЭСКМ")) && HasPartNr((Autodesk.Revit.DB.Element)x))
+				 .GroupBy(x => x.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr)?.AsString())
+				 .Where(x => !string.IsNullOrWhiteSpace(x.Key))
+				 .SelectMany(ProductQuantities);
+
+				return cableTrays.Concat(familyInstances).ToArray();
+			});
+		}
+		private IEnumerable<ProductQuantity> ProductQuantities(IGrouping<string, CableTray> group)
+		{
+			string partNr = group.Key!;
+			CableTray cableTray = group.First();
+			var cableTrayLevel = group.Select(x =>
+			{
+				CableTray item = x;
+				LevelProxy level = GetLevel(x);
+				// A tray without a curve location counts as 0 mm. Feet are converted and rounded,
+				// so 10 ft gives 3048.
+				double length = ((x.Location as Autodesk.Revit.DB.LocationCurve)
+					?.Curve.Length ?? 0)
+					.Convert(Converting.FeetToMillimetres)
+					.RoundTo(1);
+				return new
+				{
+					CableTray = item,
+					Level = level,
+					Length = length
+				};
+			}).ToArray();
+
+			// Yields one entry per distinct level, which relies on LevelProxy equality, as does
+			// the Equals filter below.
+			IEnumerable<LevelProxy> levels = cableTrayLevel.Select(x => x.Level).Distinct();
+
+			string? typeSize = cableTray.GetCableTrayType().get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_DESCRIPTION)?.AsString();
+			// Reads the second space-separated word of the type description and divides it by
+			// 1000, so "X 3000" gives 3. A type with no description gives 1.
+			double defaultQuantity = (typeSize != null ? typeSize.Split(' ').ElementAtOrDefault(1).FirstDouble(1000) / 1000 : 1);
+
+			return levels.Select(level =>
+			{
+				ProductType productType = ProductType.CableTray;
+				// Description, unit, type and weight come only from the group's first element.
+				// Other elements with the same part number are not consulted.
+				ProductItem productItem = new ProductItem
+				{
+					Description = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_Description)?.AsString(),
+					PartNr = partNr,
+					Unit = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_Units)?.AsString()
+								   ?? cableTray.GetCableTrayType().get_Parameter(AppConstants.SharedParameters.ADSK_Units)?.AsString(),
+					Type = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_Type)?.AsString(),
+					Weight = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_Weight)?.AsDouble() ?? 0
+				};
+
+				return new ProductQuantity(productType, productItem, defaultQuantity, level.Id, cableTrayLevel.Where(x => Equals(x.Level, level)).Select(x => x.Length).ToArray());
+			});
+		}
+
+		private IEnumerable<ProductQuantity> ProductQuantities(IGrouping<string, Autodesk.Revit.DB.FamilyInstance> group)
+		{
+			string partNr = group.Key!;
+			Autodesk.Revit.DB.FamilyInstance familyInstance = group.First();
+			ProductType productType = GetProductType(familyInstance);
+			// An element without ADSK_Count counts as one piece.
+			var familyInstanceLevel = group.Select(x => new { FamilyInstance = x, Level = GetLevel(x), Count = x.get_Parameter(AppConstants.SharedParameters.ADSK_Count)?.AsDouble() ?? 1 })
+				.ToArray();
+			return familyInstanceLevel.Select(x => x.Level).Distinct().Select(level =>
+			{
+				ProductType productType1 = productType;
+				ProductItem productItem = new ProductItem
+				{
+					Description = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Description)?.AsString(),
+					PartNr = partNr,
+					Unit = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Units)?.AsString()
+								   ?? familyInstance.Symbol.get_Parameter(AppConstants.SharedParameters.ADSK_Units)?.AsString(),
+					Type = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Type)?.AsString(),
+					Weight = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Weight)?.AsDouble() ?? 0
+				};
+
+				return new ProductQuantity(productType1, productItem, 1, level.Id, familyInstanceLevel.Where(x => Equals(x.Level, level)).Select(x => x.Count).ToArray());
+			});
+		}
+
+		/// <summary>
+		/// CableTray is an MEPCurve, so trays resolve here, falling back to ReferenceLevel rather
+		/// than an elevation search.
+		/// </summary>
+		private LevelProxy GetLevel(Autodesk.Revit.DB.MEPCurve cableTray)
+		{
+			Autodesk.Revit.DB.Level? l = GetLevelById(cableTray) ?? cableTray.ReferenceLevel;
+			if(l == null)
+			{
+				return new();
+			}
+			else
+			{
+				return new LevelProxy(l.Id.GetValue(), l.Name, UnitConverter.MillimetersFromInternal(l.Elevation));
+			}
+		}
+		private LevelProxy GetLevel(Autodesk.Revit.DB.Element element)
+		{
+			// With no LevelId, the element goes on the highest storey whose elevation is at or
+			// below its location point, or the start of its curve, with a 1e-6 ft tolerance. An
+			// element below every storey gets an empty LevelProxy.
+			Autodesk.Revit.DB.Level? l = GetLevelById(element) ?? (element.Location switch
+			{
+				Autodesk.Revit.DB.LocationPoint locationPoint => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationPoint.Point.Z),
+				Autodesk.Revit.DB.LocationCurve locationCurve => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationCurve.Curve.GetEndPoint(0).Z),
+				_ => null
+			});
+			return l != null
+				? new LevelProxy(l.Id.GetValue(), l.Name, UnitConverter.MillimetersFromInternal(l.Elevation))
+				: new();
+		}
+		private Autodesk.Revit.DB.Level? GetLevelById(Autodesk.Revit.DB.Element cableTray)
+		{
+			// If LevelId resolves to no Level, null is returned, so the caller's fallback runs.
+			return cableTray.LevelId != null
+				? _revitContext.Document.GetElementAs<Autodesk.Revit.DB.Level>(cableTray.LevelId) ?? default
+				: default;
+
+		}
+		private static ProductType GetProductType(Autodesk.Revit.DB.FamilyInstance familyInstance)
+		{
+			// Only conduit bends and tees map to Conducting. A family missing the part-type
+			// parameter falls into the default arm.
+			return (PartTypeProxy)(familyInstance.Symbol.Family.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_CONTENT_PART_TYPE)?.AsInteger() ?? 42) switch
+			{
+				PartTypeProxy.ConduitBend => ProductType.Conducting,
+				PartTypeProxy.ConduitTee => ProductType.Conducting,
+				_ => ProductType.Other
+			};
+		}
+		internal static bool HasPartNr(CableTray cableTray)
+		{
+			Autodesk.Revit.DB.Parameter? parameter = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
+			return parameter != null && parameter.HasValue && !string.IsNullOrWhiteSpace(parameter.AsString());
+		}
+		internal static bool HasPartNr(Autodesk.Revit.DB.Element element)
+		{
+			Autodesk.Revit.DB.Parameter? parameter = element.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
+			return parameter != null && parameter.HasValue && !string.IsNullOrWhiteSpace(parameter.AsString());
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using ReactiveUI;
+
+namespace ZALLATRA.UI.MVVM
+{
+    public class ViewModel : ReactiveObject
+    {
+        public ViewModel()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using ZALLATRA.Logic.Model;
+using ZALLATRA.Logic.Model.RevitProxy;
+using ZALLATRA.Logic.Utils;
+using ZALLATRA.UI.MVVM;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using Command = ZALLATRA.UI.MVVM.Command;
+
+namespace ZALLATRA.UI.ViewModels;
+
+public class LoadFamiliesViewModel : ViewModel
+{
+    private readonly Context _context;
+    private readonly FamilyViewModel[] _aLlFamilies;
+    private FamilyViewModel[] _mountingModeFamilies;
+    private string _selectedFamilyName;
+    private bool _isFiltering;
+
+    public MountingMode[] MountingModes { get; } =
+    {
+        MountingMode.All, MountingMode.Ceiling, MountingMode.CeilingFloor,
+        MountingMode.Floor, MountingMode.Wall, MountingMode.WallFlatwise
+    };
+
+    public LoadFamiliesViewModel(Context context, MountingMode selectedMountingMode, string selectedFamilyName)
+    {
+        _context = context;
+        _selectedFamilyName = selectedFamilyName;
+        _aLlFamilies = _context.Logic.GetMountingFamilies().Select(x => new FamilyViewModel(x)).ToArray();
+        
+        this.WhenAnyValue(x => x.SelectedMountingMode)
+            .Subscribe((mountingMode) =>
+            {
+                _context.Logic.UpdateMountingMode(mountingMode);
+                _mountingModeFamilies = GetFamilies(mountingMode);
+                FilterFamilies();
+            });
+        this.WhenAnyValue(x => x.SearchText)
+            .Subscribe(OnSearchTextChanged);
+        this.WhenAnyValue(x => x.SelectedFamily)
+            .Subscribe(selectedFamily =>
+            {
+                if (selectedFamily == null || _isFiltering)
+                    return;
+
+                _selectedFamilyName = selectedFamily.Family.Name;
+            });
+
+        SelectedMountingMode = selectedMountingMode;
+
+        SelectedFamily = Families?.FirstOrDefault(x => x.Family.Name == _selectedFamilyName);
+    }
+
+    private async void OnSearchTextChanged(string c)
+    {
+        await Task.Run(FilterFamilies);
+    }
+
+
+    [Reactive] public FamilyViewModel[] Families { get; set; }
+
+    [Reactive] public FamilyViewModel SelectedFamily { get; set; }
+    [Reactive] public MountingMode SelectedMountingMode { get; set; }
+
+    [Reactive] public string SearchText { get; set; }
+
+
+    public Command<FamilyViewModel> LoadFamily => new Command<FamilyViewModel>(LoadFamilyAction);
+
+    private async void LoadFamilyAction(FamilyViewModel familyViewModel)
+    {
+        var isLoaded = await _context.Logic.LoadFamily(familyViewModel.Family);
+        familyViewModel.IsLoaded = isLoaded;
+    }
+    
+    
+    private FamilyViewModel[] GetFamilies(MountingMode mountingMode)
+    {
+        return mountingMode switch
+        {
+            MountingMode.All => _aLlFamilies.ToArray(),
+            MountingMode.Ceiling => _aLlFamilies
+                .Where(x => (x.Family.Name.Contains("Ceiling") && !x.Family.Name.Contains("Floor"))
+                            || (x.Family.Name.Contains("Потолок") && !x.Family.Name.Contains("Пол")))
+                .ToArray(),
+            MountingMode.CeilingFloor => _aLlFamilies
+                .Where(x => x.Family.Name.Contains("Ceiling-Floor") || x.Family.Name.Contains("Потолок-Пол"))
+                .ToArray(),
+            MountingMode.Floor => _aLlFamilies
+                .Where(x => (x.Family.Name.Contains("Floor") && !x.Family.Name.Contains("Ceiling"))
+                            || (x.Family.Name.Contains("Пол") && !x.Family.Name.Contains("Потолок")))
+                .ToArray(),
+            MountingMode.Wall => _aLlFamilies
+                .Where(x => (x.Family.Name.Contains("Wall") && !x.Family.Name.Contains("Wall-Flatwise"))
+                            || (x.Family.Name.Contains("Стена") && !x.Family.Name.Contains("Стена-Плашмя")))
+                .ToArray(),
+            MountingMode.WallFlatwise => _aLlFamilies
+                .Where(x => (x.Family.Name.Contains("Wall-Flatwise") || x.Family.Name.Contains("Стена-Плашмя")))
+                .ToArray(),
+            _ => _aLlFamilies,
+        };
+    }
+
+
+    private void FilterFamilies()
+    {
+        try
+        {
+            _isFiltering = true;
+
+            if (string.IsNullOrWhiteSpace(SearchText))
+            {
+                Families = _mountingModeFamilies;
+                SelectedFamily = Families?.FirstOrDefault(x => x.Family.Name == _selectedFamilyName);
+            }
+            else
+            {
+                var searchWords = SearchUtils.SearchWords(SearchText).Select(x => x.ToLower()).ToArray();
+                var selectedFamilyName = SelectedFamily?.Family.Name;
+                Families = _mountingModeFamilies
+                    .Where(x => searchWords.All(w => x.Family.Name.ToLower().Contains(w))).ToArray();
+                SelectedFamily = Families?.FirstOrDefault(x => x.Family.Name == selectedFamilyName) ??
+                                 Families?.FirstOrDefault(x => x.Family.Name == _selectedFamilyName);
+            }
+        }
+        finally
+        {
+            _isFiltering = false;
+        }
+    }
+}
+
+public class FamilyViewModel : ViewModel
+{
+    public FamilyViewModel(FamilyProxy family)
+    {
+        Family = family;
+        IsLoaded = Family.IsLoaded;
+    }
+
+    public FamilyProxy Family { get; set; }
+
+
+    [Reactive] public bool IsLoaded { get; set; }
+}
