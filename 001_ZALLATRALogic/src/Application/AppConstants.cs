@@ -1,5 +1,4 @@
 using System;
-using ZALLATRA.Logic.Localization;
 
 namespace ZALLATRA.Logic.Application;
 

@@ -1,6 +1,5 @@
 using System;
 using Kivikko.Json;
-using ZALLATRA.Logic.Localization;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.Logic.Utils;

@@ -50,6 +50,15 @@ namespace ZALLATRA.Logic.ExportToExcel
                 return;
             }
 
+            Export(items, levels, filePath);
+            StartExcel(filePath);
+        }
+
+        /// <summary>
+        /// Writes the workbook to filePath. Export calls this after its save dialog.
+        /// </summary>
+        internal void Export(IReadOnlyCollection<ProductQuantity> items, IEnumerable<LevelProxy> levels, string filePath)
+        {
             // Filtering happens after the dialog, so unchecked items never reach the sheet.
             items = items.Where(x => x.IsChecked).ToArray();
             // Deferred: each branch enumerates the sorted levels once. A null levels argument
@@ -105,7 +114,6 @@ namespace ZALLATRA.Logic.ExportToExcel
 
             // Must precede StartExcel, because the shell opens the file from disk.
             Save(workbook, filePath);
-            StartExcel(filePath);
         }
 
         private static ISheet Sheet(IWorkbook workbook, string name, out int rowIndex)

@@ -1,4 +1,3 @@
-using ZALLATRA.Logic.Localization;
 
 #nullable enable
 namespace ZALLATRA.Logic.Model;

@@ -93,13 +93,20 @@ namespace ZALLATRA.Logic.Model
         }
         public sealed class Quantities : Context
         {
-            public Quantities(AppPaths appPaths, IRevitLogic revitLogic)
+            public Quantities(AppPaths appPaths, IRevitLogic revitLogic, RuntimeSettings runtimeSettings = null)
                 : base(appPaths, revitLogic)
             {
+                RuntimeSettings = runtimeSettings ?? new RuntimeSettings();
                 // The constructor returns before Levels and ProductQuantities are set, and
                 // OnLoaded is raised on a thread-pool thread.
                 Task.Run(Load);
             }
+
+            /// <summary>
+            /// The services' runtime settings, which the Revit logic reads too: the level chosen in
+            /// SelectLevelWindow goes to LastLevelId.
+            /// </summary>
+            public RuntimeSettings RuntimeSettings { get; }
 
             public async Task Load()
             {

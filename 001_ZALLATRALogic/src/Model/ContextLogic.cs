@@ -92,7 +92,8 @@ namespace ZALLATRA.Logic.Model
 
         /// <summary>
         /// Family name to part type, read only by GetAllFamilies. A name missing here gets
-        /// PartTypeProxy.Unknown and then matches none of the fitting queries. The spelling must
+        /// PartTypeProxy.Unknown and then matches none of the fitting queries, except the
+        /// ZALLATRA_02_ assemblies, which get ChannelCableTrayMultiPort as mounting families. The spelling must
         /// stay in step with TypeFittings, since a fitting appears only if both tables list it.
         /// </summary>
         private static readonly Dictionary<string, PartTypeProxy> FamilyPartTypes =
@@ -387,7 +388,7 @@ namespace ZALLATRA.Logic.Model
                     {
                         Name = name,
                         Image = GetImage(name),
-                        PartType = FamilyPartTypes.TryGetValue(name, out var value) ? value : PartTypeProxy.Unknown
+                        PartType = FamilyPartTypes.TryGetValue(name, out var value) ? value : name.StartsWith("ZALLATRA_02_") ? PartTypeProxy.ChannelCableTrayMultiPort : PartTypeProxy.Unknown
                     };
                 })
                 .ToList();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ZALLATRA.Logic.Localization;
 using ZALLATRA.Logic.Model.RevitProxy;
 
 #nullable enable

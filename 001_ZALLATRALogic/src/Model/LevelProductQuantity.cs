@@ -24,10 +24,10 @@ namespace ZALLATRA.Logic.Model
 
         /// <summary>
         /// Rounds the summed instance quantities up, with Reserve as a percentage when isReserve is
-        /// set. Sensors round up to whole multiples of DefaultQuantity. For example, 7 with 10%
-        /// reserve gives 7.7, which is 8 for a sensor with pack size 4. InstanceQuantities must be
-        /// set before calling.
+        /// set. Cable trays round up to whole multiples of DefaultQuantity, the tray length. For
+        /// example, 7 with 10% reserve gives 7.7, which is 8 for a tray of length 4. InstanceQuantities
+        /// must be set before calling.
         /// </summary>
-        public double GetQuantity(bool isReserve) => System.Math.Ceiling(InstanceQuantities.Sum() * (isReserve ? 1d + Reserve / 100d : 1d) / (ProductQuantity.ProductType == ProductType.Sensor ? ProductQuantity.DefaultQuantity : 1d)) * (ProductQuantity.ProductType == ProductType.Sensor ? ProductQuantity.DefaultQuantity : 1d);
+        public double GetQuantity(bool isReserve) => System.Math.Ceiling(InstanceQuantities.Sum() * (isReserve ? 1d + Reserve / 100d : 1d) / (ProductQuantity.ProductType == ProductType.CableTray ? ProductQuantity.DefaultQuantity : 1d)) * (ProductQuantity.ProductType == ProductType.CableTray ? ProductQuantity.DefaultQuantity : 1d);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using ZALLATRA.Logic.Localization;
 
 #nullable enable
 namespace ZALLATRA.Logic.Model;

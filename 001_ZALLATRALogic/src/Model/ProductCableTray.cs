@@ -223,7 +223,7 @@ namespace ZALLATRA.Logic.Model
             // Returns the first tray in file order that matches the material id and all three
             // dimensions exactly.
             return productCableTrayType.CableTrays.FirstOrDefault(x =>
-                x.ProductMaterial.Id == material && x.Length == length && x.Height == height && x.Width == width
+                x.ProductMaterial?.Id == material && x.Length == length && x.Height == height && x.Width == width
             );
         }
     }

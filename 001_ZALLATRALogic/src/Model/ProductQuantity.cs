@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZALLATRA.Data.Model.Items;
 using ZALLATRA.Logic.Resources;
 using ZALLATRA.Logic.Utils;
 
@@ -62,7 +63,7 @@ namespace ZALLATRA.Logic.Model
             LevelId = levelId;
             DefaultQuantity = defaultQuantity;
             // Only the sum of the instances is passed on; with no instances it is 0.
-            LevelProductQuantities.Add(levelId, new LevelProductQuantity(this, levelId, instances.Sum()));
+            LevelProductQuantities.Add(levelId, new LevelProductQuantity(this, levelId, new[] { instances.Sum() }));
         }
 
         /// <summary>
@@ -89,7 +90,7 @@ namespace ZALLATRA.Logic.Model
         /// The method converts products types to report group.
         /// </summary>
         /// <param name="productType">Product type.</param>
-        public static (int id, string title) GetProductGroup(ProductType productType)
+        public static (int order, string name) GetProductGroup(ProductType productType)
         {
             // Trays and tray accessories share group 0; any type not listed throws.
             switch (productType)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,6 +21,17 @@ namespace ZALLATRA.Logic.Utils
             foreach (var element in source)
                 target.Add(element);
         }
+
+        /// <summary>
+        /// Runs the action on each item in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+                action(item);
+        }
+
+        public static bool IsEmpty<T>(this IEnumerable<T> items) => !items.Any();
 
         /// <summary>
         /// Builds a new list in reverse order and leaves the source unchanged.
