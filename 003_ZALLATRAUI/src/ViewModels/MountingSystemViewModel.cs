@@ -26,12 +26,12 @@ namespace ZALLATRA.UI.ViewModels
 		public string[] Materials { get; } = { "M", "N", "L" };
 
 		public CeilingElevationCalculation[] CeilingHeightCalculations { get; } =
-			{ CeilingElevationCalculation.Auto, CeilingElevationCalculation.Manual };
+			{ CeilingElevationCalculation.Calculate, CeilingElevationCalculation.Default };
 
 		public MountingMode[] MountingModes { get; } =
-			{ MountingMode.Ceiling, MountingMode.CeilingAndFloor, MountingMode.Floor, MountingMode.Wall, MountingMode.FlatwiseWall };
+			{ MountingMode.Ceiling, MountingMode.CeilingFloor, MountingMode.Floor, MountingMode.Wall, MountingMode.WallFlatwise };
 
-		public Placement[] Placements { get; } = { Placement.Internal, Placement.External };
+		public Placement[] Placements { get; } = { Placement.Array, Placement.Single };
 
 		public Action<Window> SetOwner { get; set; }
 
@@ -140,16 +140,16 @@ namespace ZALLATRA.UI.ViewModels
 					if (_isUpdatingLoadedFamilies)
 						return;
 
-					var selectedFamilyName = _mountingModeFamilies[mountingMode];
+					_mountingModeFamilies.TryGetValue(mountingMode, out var selectedFamilyName);
 					Families = _context.Logic.GetMountingFamilies(mountingMode).Where(x => x.IsLoaded).ToArray();
 					SelectedFamily = Families.FirstOrDefault(x => x.Name == selectedFamilyName)
 						?? Families.FirstOrDefault();
 
-					IsFlatwiseFamily = SelectedMountingMode == MountingMode.FlatwiseWall;
+					IsFlatwiseFamily = SelectedMountingMode == MountingMode.WallFlatwise;
 
 					IsCeiling = SelectedMountingMode switch
 					{
-						MountingMode.CeilingAndFloor => true,
+						MountingMode.CeilingFloor => true,
 						MountingMode.Ceiling => true,
 						_ => false,
 					};
@@ -225,12 +225,12 @@ namespace ZALLATRA.UI.ViewModels
 
 				if (SelectedMountingMode != mountingMode)
 				{
-					if (mountingMode == MountingMode.Undefined)
+					if (mountingMode == MountingMode.All)
 					{
 						if (selectedFamilyName is not null)
 						{
 							if (selectedFamilyName.Contains("Ceiling-Floor") || selectedFamilyName.Contains("Потолок-Пол"))
-								SelectedMountingMode = MountingMode.CeilingAndFloor;
+								SelectedMountingMode = MountingMode.CeilingFloor;
 
 							else if (selectedFamilyName.Contains("Ceiling") || selectedFamilyName.Contains("Потолок"))
 								SelectedMountingMode = MountingMode.Ceiling;
@@ -239,7 +239,7 @@ namespace ZALLATRA.UI.ViewModels
 								SelectedMountingMode = MountingMode.Floor;
 
 							else if (selectedFamilyName.Contains("Wall-Flatwise") || selectedFamilyName.Contains("Стена-Плашмя"))
-								SelectedMountingMode = MountingMode.FlatwiseWall;
+								SelectedMountingMode = MountingMode.WallFlatwise;
 
 							else if (selectedFamilyName.Contains("Wall") || selectedFamilyName.Contains("Стена"))
 								SelectedMountingMode = MountingMode.Wall;

@@ -23,6 +23,7 @@ namespace ZALLATRA.UI.Windows
             InitializeComponent();
 
             Version = new Version(FileVersionInfo.GetVersionInfo(_executingAssemblyPath).ProductVersion).ToString(3);
+            DataContext = this;
         }
 
         public string Version { get; set; }

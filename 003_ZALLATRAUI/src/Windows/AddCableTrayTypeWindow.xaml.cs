@@ -11,6 +11,8 @@ namespace ZALLATRA.UI.Windows
         private readonly Context _context;
         private readonly Action _callback;
 
+        public AddCableTrayTypeViewModel ViewModel { get; }
+
         public AddCableTrayTypeWindow() : this(DesignContext.CreateCableTrays())
         {
         }

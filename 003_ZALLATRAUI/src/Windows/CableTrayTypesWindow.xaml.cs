@@ -16,6 +16,8 @@ namespace ZALLATRA.UI.Windows
         private readonly Context _context;
         private readonly Action _callback;
 
+        public CableTrayTypesViewModel ViewModel { get; }
+
         public CableTrayTypesWindow() : this(DesignContext.CreateCableTrays())
         {
         }

@@ -12,12 +12,14 @@ namespace ZALLATRA.UI.Windows
     public partial class LoadFamiliesWindows
     {
         private readonly Action<MountingMode, string> _callback;
+
+        public LoadFamiliesViewModel ViewModel { get; }
         
         public LoadFamiliesWindows() : this(DesignContext.CreateCableTrays())
         {
         }
 
-        public LoadFamiliesWindows(Context context, MountingMode mountingMode = MountingMode.Static, string selectedFamilyName = null, Action<MountingMode, string> callback = null)
+        public LoadFamiliesWindows(Context context, MountingMode mountingMode = MountingMode.All, string selectedFamilyName = null, Action<MountingMode, string> callback = null)
         {
             _callback = callback;
             InitializeComponent();

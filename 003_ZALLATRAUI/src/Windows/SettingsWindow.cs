@@ -1,6 +1,5 @@
 using System.Windows;
 using ZALLATRA.Logic.Model;
-using ZALLATRA.Logic.Model.DataSource;
 using ZALLATRA.Logic.Model.Design;
 using ZALLATRA.UI.MVVM;
 using ZALLATRA.UI.Utils;

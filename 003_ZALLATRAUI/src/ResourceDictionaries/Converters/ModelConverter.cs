@@ -3,6 +3,7 @@ using System.Windows.Data;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.Logic.Resources;
+using ZALLATRA.Logic.Utils;
 
 namespace ZALLATRA.UI.ResourceDictionaries.Converters
 {
@@ -44,27 +45,29 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
                     return placementMode switch
                     {
                         Placement.Array => UILocalization.Label_Placemant_Array,
-                        Placement.OneLevelBased => UILocalization.Label_Placemant_Single,
+                        Placement.Single => UILocalization.Label_Placemant_Single,
                         _ => placementMode
                     };
                 case ProductType productType:
                     return productType switch
                     {
-                        ProductType.CableTrays => UILocalization.Label_ProductType_CableTrays,
-                        ProductType.Fittings => UILocalization.Label_ProductType_Fittings,
+                        ProductType.CableTray => UILocalization.Label_ProductType_CableTrays,
+                        ProductType.Fitting => UILocalization.Label_ProductType_Fittings,
                         ProductType.Mounting => UILocalization.Label_ProductType_Mounting,
                         _ => value
                     };
                 case CollectionViewGroup collectionViewGroup when collectionViewGroup.Name is ProductType enumValue:
                     return enumValue switch
                     {
-                        ProductType.CableTrays => UILocalization.Label_ProductType_CableTrays,
-                        ProductType.Fittings => UILocalization.Label_ProductType_Fittings,
+                        ProductType.CableTray => UILocalization.Label_ProductType_CableTrays,
+                        ProductType.Fitting => UILocalization.Label_ProductType_Fittings,
                         ProductType.Mounting => UILocalization.Label_ProductType_Mounting,
                         _ => value
                     };
                 case CollectionViewGroup collectionViewGroup when collectionViewGroup.Name is LevelProxy proxyValue:
                     return proxyValue.Name;
+                case DisplayUnitTypeProxy displayUnit:
+                    return displayUnit.GetDisplayUnit();
                 default:
                     return value;
             }
