@@ -8,8 +8,6 @@ using ZALLATRA.Revit.Logic.Parameters.Shared;
 using ZALLATRA.Revit.Ribbon;
 using ZALLATRA.Revit.Updaters;
 using ZALLATRA.Revit.Utils.Updaters;
-using ZALLATRA.UI.Extensions;
-using ZALLATRA.UI.ViewModel.Windows;
 using ZALLATRA.UI.Windows;
 using System.Runtime.CompilerServices;
 

@@ -6,7 +6,6 @@ using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Utils;
 using ZALLATRA.Revit.Documents;
 using ZALLATRA.Revit.Logic.RevitVersions;
-using ZALLATRA.Revit.Logic.Utils;
 using ZALLATRA.Revit.Utils;
 using Kivikko.Json;
 using System;

@@ -348,7 +348,7 @@ public class RevitLogic : IRevitLogic
         // Lazy means the template is looked up only when no type with the requested name exists
         // yet.
         var cableTrayType = new Lazy<CableTrayType>(() => GetCableTrayType(cableTrayTypeProxy.Name));
-        var templateCableTrayType = new Lazy<CableTrayType>(() => GetTemplateCableTrayType(cableTrayTypeProxy.ProductCableTrayType.CableTrayShape));
+        var templateCableTrayType = new Lazy<CableTrayType>(() => GetTemplateCableTrayType((CableTrayShape)cableTrayTypeProxy.ProductCableTrayType.CableTrayShape));
         
         // An existing type with the same name is reused and its manufacturer, model and
         // description are rewritten. Otherwise the lowest-id type with fittings and the requested

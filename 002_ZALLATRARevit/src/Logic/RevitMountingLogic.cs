@@ -79,12 +79,12 @@ namespace ZALLATRA.Revit.Logic
 
                 try
                 {
-                    // The wall variants must be tested before the plain Automatic and ManualSingle
+                    // The wall variants must be tested before the plain Array and Single
                     // cases, because those patterns also match settings with MoveToHost.
                     if (_appSettings is
                         {
-                            Placement: Placement.Automatic,
-                            MountingMode: MountingMode.Cantilever or MountingMode.Console,
+                            Placement: Placement.Array,
+                            MountingMode: MountingMode.Wall or MountingMode.WallFlatwise,
                             MoveToHost: true,
                         })
                     {
@@ -92,15 +92,15 @@ namespace ZALLATRA.Revit.Logic
                     }
                     else if (_appSettings is
                              {
-                                 Placement: Placement.Automatic,
+                                 Placement: Placement.Array,
                              })
                     {
                         InstallArray();
                     }
                     else if (_appSettings is
                              {
-                                 Placement: Placement.ManualSingle,
-                                 MountingMode: MountingMode.Cantilever or MountingMode.Console,
+                                 Placement: Placement.Single,
+                                 MountingMode: MountingMode.Wall or MountingMode.WallFlatwise,
                                  MoveToHost: true,
                              })
                     {
@@ -108,7 +108,7 @@ namespace ZALLATRA.Revit.Logic
                     }
                     else if (_appSettings is
                              {
-                                 Placement: Placement.ManualSingle,
+                                 Placement: Placement.Single,
                              })
                     {
                         InstallSingle();
@@ -567,11 +567,11 @@ namespace ZALLATRA.Revit.Logic
                 // supports are only moved to it when MoveToHost is set.
                 if (wall != null && _appSettings.MoveToHost)
                 {
-                    MoveToWall(familyInstances, cableTraysInLine, stackCableTraysToMove.Values.ToArray(), wall,
+                    MoveToWall(familyInstances.OfType<FamilyInstance>().ToArray(), cableTraysInLine, stackCableTraysToMove.Values.ToArray(), wall,
                         transform);
                 }
 
-                if (_mountingType == MountingMode.Stud && _appSettings.MoveToHost)
+                if (_mountingType == MountingMode.Ceiling && _appSettings.MoveToHost)
                 {
                     MoveToCeiling(familyInstances, cableTraysInLine);
                 }
@@ -740,7 +740,7 @@ namespace ZALLATRA.Revit.Logic
             var rotationAxis1 = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisY);
             var rotationAxis3 = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisZ);
 
-            if (_mountingType == MountingMode.Console)
+            if (_mountingType == MountingMode.WallFlatwise)
             {
                 if (cableTray.InVerticalPlane())
                 {
@@ -855,13 +855,13 @@ namespace ZALLATRA.Revit.Logic
 
             var cableTrayOffsetParameter = cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM);
 
-            if (_appSettings.MountingMode is MountingMode.Stud or MountingMode.Suspension)
+            if (_appSettings.MountingMode is MountingMode.Ceiling or MountingMode.CeilingFloor)
             {
                 var ceilingElevation =
                     _appSettings is
                         {
-                            MountingMode: MountingMode.Stud or MountingMode.Suspension,
-                            CeilingElevationCalculation: CeilingElevationCalculation.AutomaticDetection,
+                            MountingMode: MountingMode.Ceiling or MountingMode.CeilingFloor,
+                            CeilingElevationCalculation: CeilingElevationCalculation.Calculate,
                         }
                         ? CalculateCeilingHeight(point)
                         : _appSettings.CeilingElevation;
@@ -894,7 +894,7 @@ namespace ZALLATRA.Revit.Logic
             SetParameterValue(familyInstance, "4- Консоль", levelCount > 3 ? 1 : 0);
 
             // A single-level support gets fixed pitches and overwrites the first-console offset
-            // set above, including for stud and suspension supports.
+            // set above, including for ceiling and ceiling-floor supports.
             if (levelCount == 1)
             {
                 SetParameterValue(familyInstance, "Шаг креплений", UnitConverter.MillimetersToInternal(200));
@@ -924,8 +924,8 @@ namespace ZALLATRA.Revit.Logic
                 }
             }
 
-            // Rope supports store their own height as the first-console offset from the floor.
-            if (_appSettings.MountingMode == MountingMode.Rope)
+            // Floor supports store their own height as the first-console offset from the floor.
+            if (_appSettings.MountingMode == MountingMode.Floor)
             {
                 var parameter = GetParameter(familyInstance, "Смещение 1-й консоли от пола");
                 parameter?.Set(point.Z);
@@ -1039,7 +1039,7 @@ namespace ZALLATRA.Revit.Logic
                 var offset = familyInstances.Min(GetFamilyInstanceOffset);
 
                 // 3.2. Вычисляем задействованную ширину.
-                var cableTrayWidth = _appSettings.MountingMode == MountingMode.Console
+                var cableTrayWidth = _appSettings.MountingMode == MountingMode.WallFlatwise
                     ? cableTray.Height
                     : cableTray.Width;
 

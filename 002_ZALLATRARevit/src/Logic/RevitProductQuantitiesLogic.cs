@@ -79,9 +79,10 @@ namespace ZALLATRA.Revit.Logic
 			IEnumerable<LevelProxy> levels = cableTrayLevel.Select(x => x.Level).Distinct();
 
 			string? typeSize = cableTray.GetCableTrayType().get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_DESCRIPTION)?.AsString();
-			// Reads the second space-separated word of the type description and divides it by
-			// 1000, so "X 3000" gives 3. A type with no description gives 1.
-			double defaultQuantity = (typeSize != null ? typeSize.Split(' ').ElementAtOrDefault(1).FirstDouble(1000) / 1000 : 1);
+			// Reads the second-to-last space-separated word of the type description (the piece
+			// length before its unit) and divides it by 1000, so "…, 3000 мм" gives 3. A type with
+			// no description gives 1.
+			double defaultQuantity = (typeSize != null ? Enumerable.Reverse(typeSize.Split(' ')).ElementAtOrDefault(1).FirstDouble(1000) / 1000 : 1);
 
 			return levels.Select(level =>
 			{
@@ -168,13 +169,13 @@ namespace ZALLATRA.Revit.Logic
 		}
 		private static ProductType GetProductType(Autodesk.Revit.DB.FamilyInstance familyInstance)
 		{
-			// Only conduit bends and tees map to Conducting. A family missing the part-type
+			// Only conduit bends and tees map to Fitting. A family missing the part-type
 			// parameter falls into the default arm.
 			return (PartTypeProxy)(familyInstance.Symbol.Family.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_CONTENT_PART_TYPE)?.AsInteger() ?? 42) switch
 			{
-				PartTypeProxy.ConduitBend => ProductType.Conducting,
-				PartTypeProxy.ConduitTee => ProductType.Conducting,
-				_ => ProductType.Other
+				PartTypeProxy.ConduitBend => ProductType.Fitting,
+				PartTypeProxy.ConduitTee => ProductType.Fitting,
+				_ => ProductType.Mounting
 			};
 		}
 		internal static bool HasPartNr(CableTray cableTray)

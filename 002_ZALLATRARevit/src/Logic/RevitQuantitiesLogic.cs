@@ -186,7 +186,7 @@ namespace ZALLATRA.Revit.Logic
                    .OrderBy(x => x.Name, ZALLATRA.Logic.Utils.Comparers.NumbersString)
                    .Select(x => new ScheduleProxy(RevitVersionResolver.GetValue(x.Id),
                        name: x.Name,
-                       scheduleItems: ScheduleUtils.GetScheduleItems(x, addHeads: true, isSingleFamily: false)))
+                       items: ScheduleUtils.GetScheduleItems(x, addHeads: true, isSingleFamily: false)))
                    .ToArray();
 
                 return result;

@@ -6,7 +6,7 @@ using ZALLATRA.UI.Windows;
 using System.Windows;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
-using ZALLATRA.Logic.Model.Context;
+using static ZALLATRA.Logic.Model.Context;
 using ZALLATRA.Logic.Utils;
 
 namespace ZALLATRA.Revit.AddIn.Commands

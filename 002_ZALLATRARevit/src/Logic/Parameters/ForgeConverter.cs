@@ -9,8 +9,8 @@ public partial class ForgeConverter
     #region Fields
 
     /// <summary>
-    /// Read through DisplayUnits. A proxy with no entry yields GroupTypeId.General, the same
-    /// fallback the group lookup uses.
+    /// Read through DisplayUnits. A proxy with no entry (e.g. DUT_UNDEFINED) yields UnitTypeId.General,
+    /// the unit of plain numbers.
     /// </summary>
     private static Dictionary<DisplayUnitTypeProxy, ForgeTypeId> _displayUnits;
 
@@ -58,10 +58,10 @@ public partial class ForgeConverter
 
     /// <returns>
     ///     Возвращает значение <see cref="ForgeTypeId" />, соответствующее значению
-    ///     <paramref name="displayUnitTypeProxy" />, иначе получает значение <see cref="GroupTypeId.General" /> по умолчанию
+    ///     <paramref name="displayUnitTypeProxy" />, иначе получает значение <see cref="UnitTypeId.General" /> по умолчанию
     /// </returns>
     public static ForgeTypeId GetDisplayUnitId(DisplayUnitTypeProxy displayUnitTypeProxy) =>
-        DisplayUnits.TryGetValue(displayUnitTypeProxy, out var unitType) ? unitType : GroupTypeId.General;
+        DisplayUnits.TryGetValue(displayUnitTypeProxy, out var unitType) ? unitType : UnitTypeId.General;
 
     /// <returns>
     ///     Возвращает значение <see cref="ForgeTypeId" />, соответствующее значению
