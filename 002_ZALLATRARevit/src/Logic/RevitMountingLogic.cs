@@ -1142,6 +1142,32 @@ namespace ZALLATRA.Revit.Logic
             IReadOnlyCollection<FamilyInstance> familyInstances,
             IReadOnlyCollection<CableTray> cableTrays)
         {
+            Document.Transaction(_ =>
+            {
+                // The line and its supports move up together until the highest support stands
+                // _minDistance under the lowest ceiling over the supports, the least gap SetParameters
+                // keeps; the supports' ceiling and console values are then set for the new height.
+                var supports = familyInstances.OfType<FamilyInstance>().ToArray();
+                var points = supports.Select(x => ((LocationPoint)x.Location).Point).ToArray();
+
+                if (points.Length == 0)
+                {
+                    return;
+                }
+
+                var ceilingElevation = points.Min(x =>
+                    _appSettings.CeilingElevationCalculation == CeilingElevationCalculation.Calculate
+                        ? CalculateCeilingHeight(x)
+                        : _appSettings.CeilingElevation);
+                ElementTransformUtils.MoveElements(Document,
+                    cableTrays.Select(x => x.Id).Concat(supports.Select(x => x.Id)).ToList(),
+                    XYZ.BasisZ.Multiply(ceilingElevation - _minDistance - points.Max(x => x.Z)));
+                supports.ForEach(x =>
+                {
+                    var cableTray = CoreCableTrayUtils.GetCableTrayFromServiceData(x);
+                    SetParameters(x, cableTray, null, GetStackCableTrays(cableTray, ((LocationPoint)x.Location).Point));
+                });
+            });
         }
 
         private View? GetView(out bool isTempView)

@@ -60,12 +60,13 @@ namespace ZALLATRA.Revit.Logic
 			{
 				CableTray item = x;
 				LevelProxy level = GetLevel(x);
-				// A tray without a curve location counts as 0 mm. Feet are converted and rounded,
-				// so 10 ft gives 3048.
+				// A tray without a curve location counts as 0 m. Feet are converted to millimetres,
+				// rounded, then taken as metres (the unit of ADSK_Units and of the piece length
+				// below), so 10 ft gives 3.048.
 				double length = ((x.Location as Autodesk.Revit.DB.LocationCurve)
 					?.Curve.Length ?? 0)
 					.Convert(Converting.FeetToMillimetres)
-					.RoundTo(1);
+					.RoundTo(1) / 1000;
 				return new
 				{
 					CableTray = item,
@@ -169,12 +170,12 @@ namespace ZALLATRA.Revit.Logic
 		}
 		private static ProductType GetProductType(Autodesk.Revit.DB.FamilyInstance familyInstance)
 		{
-			// Only conduit bends and tees map to Fitting. A family missing the part-type
-			// parameter falls into the default arm.
+			// Cable tray fittings (elbows, tees, crosses, transitions, unions) map to Fitting; the
+			// mounts are multi-port, and a family missing the part-type parameter falls into the
+			// default arm.
 			return (PartTypeProxy)(familyInstance.Symbol.Family.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_CONTENT_PART_TYPE)?.AsInteger() ?? 42) switch
 			{
-				PartTypeProxy.ConduitBend => ProductType.Fitting,
-				PartTypeProxy.ConduitTee => ProductType.Fitting,
+				>= PartTypeProxy.ChannelCableTrayElbow and <= PartTypeProxy.LadderCableTrayUnion and not PartTypeProxy.ChannelCableTrayMultiPort => ProductType.Fitting,
 				_ => ProductType.Mounting
 			};
 		}

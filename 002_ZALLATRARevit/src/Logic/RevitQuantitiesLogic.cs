@@ -135,10 +135,10 @@ namespace ZALLATRA.Revit.Logic
 
                     RevitVersionResolver.Schedules.SetCountTotal(ADSK_Count);
 
-                    // Only rows whose supplier contains this text are kept.
+                    // Only rows whose supplier contains the manufacturer the add-in writes are kept.
                     var filters = new List<ScheduleFilter>()
                     {
-                        new ScheduleFilter(ADSK_Manufacturer.FieldId, ScheduleFilterType.Contains, "АО «Образец-Поставщик»")
+                        new ScheduleFilter(ADSK_Manufacturer.FieldId, ScheduleFilterType.Contains, ZALLATRA.Logic.Resources.ProjectLocalization.Manufacturer)
                     };
 
                     // At most one non-empty filter is added: on the first of Description, Type,

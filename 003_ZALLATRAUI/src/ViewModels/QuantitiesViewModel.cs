@@ -74,8 +74,8 @@ namespace ZALLATRA.UI.ViewModels
         }, () => SelectedSchedule != null);
 
         /// <summary>
-        /// The chosen level is where new cable trays go when the active view has none (RevitLogic reads
-        /// RuntimeSettings.LastLevelId).
+        /// The chosen level is where new cable trays go (RevitLogic takes RuntimeSettings.LastLevelId
+        /// as the active level).
         /// </summary>
         public Command SelectLevel => new Command(() =>
             new SelectLevelWindow(_context, level => _context.RuntimeSettings.LastLevelId = level.Id).ShowDialog());

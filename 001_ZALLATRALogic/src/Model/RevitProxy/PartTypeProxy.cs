@@ -2,13 +2,11 @@ namespace ZALLATRA.Logic.Model.RevitProxy
 {
     /// <summary>
     /// Part types of MEP families. The values are Revit's PartType numbers, so a part type read
-    /// from a family converts by a cast. Conduit fittings carry Revit's Elbow and Tee.
+    /// from a family converts by a cast.
     /// </summary>
     public enum PartTypeProxy
     {
         Unknown = -1,
-        ConduitBend = 5,
-        ConduitTee = 6,
         ChannelCableTrayElbow = 35,
         ChannelCableTrayVerticalElbow = 36,
         ChannelCableTrayCross = 37,
