@@ -538,8 +538,9 @@ namespace Autodesk.Revit.DB
         public bool IsChangeTriggered(ElementId id, ChangeType type) => Triggered(id, type);
     }
 
-    /// <summary>Registered, enabled updaters run when a transaction commits, inside it, once each, with the ids
-    /// added, modified and deleted since it started that match their triggers.</summary>
+    /// <summary>Registered, enabled updaters run when a transaction commits, inside it, with the ids added, modified
+    /// and deleted since it started that match their triggers; then again with the changes that they made, their own
+    /// included, until they make none. One still triggered after ten rounds is disabled (Revit's endless loop).</summary>
     public static class UpdaterRegistry
     {
         private sealed class Registration
@@ -574,8 +575,15 @@ namespace Autodesk.Revit.DB
 
         internal static void Run(Document document, Document.Snapshot snapshot)
         {
+            for (var round = 1; Run(document, ref snapshot, round); round++) { }
+        }
+
+        /// <summary>False when nothing changed since the snapshot.</summary>
+        private static bool Run(Document document, ref Document.Snapshot snapshot, int round)
+        {
             var (added, modified, deleted) = document.ChangesSince(snapshot);
-            if (added.Count == 0 && modified.Count == 0 && deleted.Count == 0) return;
+            if (added.Count == 0 && modified.Count == 0 && deleted.Count == 0) return false;
+            snapshot = document.TakeSnapshot();
             foreach (var registration in Registrations.Where(x => x.Enabled).OrderBy(x => x.Updater.GetChangePriority()).ToList())
             {
                 var triggers = registration.Triggers.Where(x => x.Document == null || x.Document == document).ToList();
@@ -586,12 +594,18 @@ namespace Autodesk.Revit.DB
                 var m = modified.Keys.Where(id => Triggered(document.GetElement(id), null, false, false)).ToList();
                 var d = deleted.Where(e => Triggered(e, null, false, true)).Select(e => e.Id).ToList();
                 if (a.Count + m.Count + d.Count == 0) continue;
+                if (round > 10)
+                {
+                    registration.Enabled = false;
+                    continue;
+                }
                 registration.Updater.Execute(new UpdaterData(document, a, m, d)
                 {
                     Triggered = (id, change) => document.GetElement(id) is { } e &&
                                                 Triggered(e, change, added.Contains(id), false),
                 });
             }
+            return true;
         }
     }
 

@@ -489,8 +489,13 @@ public class RevitLogic : IRevitLogic
         }
     }
 
+    /// <summary>
+    /// Makes the selected type the document's default tray type. The fittings window updates every
+    /// type before it selects one, so the chosen type has to become the default last.
+    /// </summary>
     public void SelectCableTrayType(CableTrayTypeProxy cableTrayType)
     {
+        UpdateCableTrayType(cableTrayType);
     }
 
     public void UpdateCableTrayType(CableTrayTypeProxy cableTrayType)
@@ -731,6 +736,11 @@ public class RevitLogic : IRevitLogic
 
     #endregion
 
+    /// <summary>
+    /// Sets each tray's offset from its level (RBS_OFFSET_PARAM) again to the value it reads, so that
+    /// the tray keeps that offset from its reference level. The updaters call it for the trays added
+    /// or changed.
+    /// </summary>
     public void UpdateOffsetFromLevel(ICollection<ElementId> modifiedElementIds)
     {
         if (modifiedElementIds is null || !modifiedElementIds.Any())
@@ -759,6 +769,8 @@ public class RevitLogic : IRevitLogic
             {
                 return;
             }
+
+            cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM).Set(offsetFromLevelParameter.Value);
         }));
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
@@ -32,10 +33,12 @@ namespace ZALLATRA.Revit.Updaters
         }
 
         /// <summary>
-        /// The tray work for those of ids that are trays not being updated already.
+        /// The tray work for those of ids that are trays of the add-in's types (named as the
+        /// quantities count them) and not just updated; trays of other types are left as they are.
         /// </summary>
         protected void Update(Document document, ICollection<ElementId> ids) =>
-            _updateStatus.Update(document, ids, cableTrayIds =>
+            _updateStatus.Update(document, ids.Where(x => document.GetElement(x).Name is var name &&
+                (name.StartsWith("ZALLATRA") || name.StartsWith("ЭСКМ"))), cableTrayIds =>
             {
                 RevitLogic.SetDataIdentity(document, _products, cableTrayIds);
 

@@ -6,33 +6,27 @@ using Autodesk.Revit.DB;
 namespace ZALLATRA.Revit.Utils.Updaters
 {
     /// <summary>
-    /// The T elements that updaters are changing right now, shared by them, so that the changes an
-    /// update makes do not start another update of the same elements.
+    /// The T elements that updaters have just changed, shared by them. Revit calls the updaters again,
+    /// in the same transaction, for the changes they made: those calls skip these elements once, so
+    /// the updaters do not react to their own changes.
     /// </summary>
     public class UpdateStatus<T> where T : Element
     {
-        private readonly HashSet<ElementId> _updatingIds = new();
+        private readonly HashSet<ElementId> _updatedIds = new();
 
         /// <summary>
-        /// Runs update with those of ids that are T elements and not being updated already (not at
-        /// all when none is left), and marks them as being updated while it runs.
+        /// Runs update with those of ids that are T elements and not just updated (not at all when
+        /// none is left), and marks them as just updated.
         /// </summary>
         public void Update(Document document, IEnumerable<ElementId> ids, Action<ICollection<ElementId>> update)
         {
-            var newIds = ids.Where(x => !_updatingIds.Contains(x) && document.GetElement(x) is T).ToList();
+            var newIds = ids.Where(x => !_updatedIds.Remove(x) && document.GetElement(x) is T).ToList();
 
             if (newIds.Count == 0) return;
 
-            newIds.ForEach(x => _updatingIds.Add(x));
+            update(newIds);
 
-            try
-            {
-                update(newIds);
-            }
-            finally
-            {
-                newIds.ForEach(x => _updatingIds.Remove(x));
-            }
+            newIds.ForEach(x => _updatedIds.Add(x));
         }
     }
 }
