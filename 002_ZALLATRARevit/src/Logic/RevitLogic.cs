@@ -457,9 +457,10 @@ public class RevitLogic : IRevitLogic
             }
                 
             // Revit 2019 and earlier, and later versions without an upgraded copy, can only load
-            // the 2019 file. Without it nothing is loaded.
+            // the 2019 file. Without it nothing is loaded, and the missing file is reported.
             if (!File.Exists(projectPath2019))
             {
+                Logger.Error(new FileNotFoundException(null, projectPath2019));
                 return false;
             }
         

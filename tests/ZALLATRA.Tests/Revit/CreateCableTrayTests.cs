@@ -106,7 +106,7 @@ namespace ZALLATRA.Tests.Revit
         }
 
         [Fact]
-        public async Task LoadFamily_MissingFileGivesFalse_UnreadableOneIsReported()
+        public async Task LoadFamily_MissingOrUnreadableFileGivesFalseAndIsReported()
         {
             var session = new RevitSession();
             var cableTrays = session.Get<CableTrays>();
@@ -132,7 +132,7 @@ namespace ZALLATRA.Tests.Revit
 
             Assert.False(missing.IsLoaded);
             Assert.Null(session.Document.GetFamilyByName(missing.Name));
-            Assert.Single(reported, x => x is FormatException);
+            Assert.Equal(new[] { typeof(FileNotFoundException), typeof(FormatException) }, reported.Select(x => x.GetType()));
         }
 
         [Fact]
