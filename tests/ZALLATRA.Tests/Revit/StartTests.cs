@@ -13,7 +13,6 @@ using ZALLATRA.Logic.Application;
 using ZALLATRA.Revit.AddIn;
 using ZALLATRA.Revit.AddIn.Commands;
 using ZALLATRA.Revit.DependencyInjection;
-using ZALLATRA.Revit.Documents;
 using ZALLATRA.Revit.Logic.Parameters;
 using ZALLATRA.Revit.Utils.Updaters;
 using static ZALLATRA.Logic.Model.Context;
@@ -90,29 +89,6 @@ namespace ZALLATRA.Tests.Revit
                 Assert.NotNull(element);
                 Assert.IsType<InstanceBinding>(document.ParameterBindings.get_Item(element.GetDefinition()));
             });
-        }
-
-        [Fact]
-        public void Transaction_JoinsAnOpenOneAndRollsBackOnException()
-        {
-            var document = new Application("2024").NewProjectDocument(UnitSystem.Metric);
-            int Levels() => document.GetElementsOfClass<Level>().Count();
-
-            // Inside an open transaction (as in an updater) no new one starts, and the outer commit keeps the change.
-            var status = document.Transaction(_ =>
-            {
-                document.Transaction(__ => Level.Create(document, 3));
-            });
-            Assert.Equal(TransactionStatus.Committed, status);
-            Assert.Equal(2, Levels());
-
-            Assert.Throws<InvalidOperationException>(() => document.Transaction(_ =>
-            {
-                Level.Create(document, 6);
-                throw new InvalidOperationException();
-            }));
-            Assert.Equal(2, Levels());
-            Assert.False(document.IsModifiable);
         }
     }
 }

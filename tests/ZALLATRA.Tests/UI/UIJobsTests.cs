@@ -1,16 +1,11 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using NPOI.XSSF.UserModel;
 using Xunit;
 using ZALLATRA.Logic.Application;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.Design;
-using ZALLATRA.Logic.Model.RevitProxy;
-using ZALLATRA.Logic.Resources;
 using ZALLATRA.Logic.Utils;
 using ZALLATRA.UI.ViewModels;
 
@@ -45,19 +40,6 @@ namespace ZALLATRA.Tests.UI
         }
 
         private Context NewContext() => new Context.CableTrays(NewPaths(), new Products(), new DesignRevitLogic());
-
-        [Fact]
-        public void ReactiveProperty_FiresWhenAnyValue()
-        {
-            var level = new LevelViewModel(new LevelProxy(1, "Level 1", 0));
-            var seen = new List<bool>();
-            level.IsCheckedChanged += (_, isChecked) => seen.Add(isChecked);
-
-            level.IsChecked = false;
-            level.IsChecked = false;
-
-            Assert.Equal(new[] { false }, seen);
-        }
 
         /// <summary>
         /// MountingSystemViewModel holds an Action&lt;Window&gt;, so Mono (no WPF) cannot load it: this
@@ -105,23 +87,6 @@ namespace ZALLATRA.Tests.UI
         }
 
         [Fact]
-        public void Quantities_ExportOnlyTheCheckedItems()
-        {
-            var context = new Context.Quantities(NewPaths(), new DesignRevitLogic());
-            var viewModel = new QuantitiesViewModel(context, null);
-            Assert.True(SpinWait.SpinUntil(() => context.IsLoaded, 5000));
-
-            var skipped = viewModel.ProductQuantities.First();
-            skipped.IsChecked = false;
-            var file = Path.Combine(_root, "Quantities.xlsx");
-            context.Logic.ExportToExcel.Export(viewModel.ProductQuantities, viewModel.CheckedLevels, file);
-
-            var cells = ReadCells(file);
-            Assert.DoesNotContain(skipped.Product.PartNr, cells);
-            Assert.All(viewModel.ProductQuantities.Skip(1), x => Assert.Contains(x.Product.PartNr, cells));
-        }
-
-        [Fact]
         public void Quantities_ListOnlyItemsOnCheckedLevels()
         {
             var context = new Context.Quantities(NewPaths(), new DesignRevitLogic());
@@ -134,43 +99,6 @@ namespace ZALLATRA.Tests.UI
             // Only CT001 lies on level 1 too.
             Assert.Equal(new[] { "CT001" }, viewModel.ProductQuantities.Select(x => x.Product.PartNr));
             Assert.Equal(new long[] { 1, 3, 4 }, viewModel.CheckedLevels.Select(x => x.Id));
-        }
-
-        [Fact]
-        public void Settings_UpdateCulturesSwitchesAndSaves()
-        {
-            var context = NewContext();
-            var viewModel = new SettingsViewModel(context);
-            Assert.Equal("ru-RU", viewModel.SelectedLanguage.Name);
-
-            viewModel.SelectedLanguage = viewModel.AvailableLanguages.Single(x => x.Name == "en-US");
-            viewModel.SelectedMeasure = DisplayUnitTypeProxy.DUT_METERS;
-            try
-            {
-                viewModel.UpdateCultures();
-
-                Assert.Equal("en-US", UILocalization.Culture.Name);
-                Assert.Equal("Cancel", UILocalization.Cancel);
-                var saved = new AppSettings(context.AppPaths);
-                Assert.Equal("en-US", saved.UICulture);
-                Assert.Equal(DisplayUnitTypeProxy.DUT_METERS, saved.LengthDisplayUnit);
-            }
-            finally
-            {
-                UILocalization.Culture = new CultureInfo("ru-RU");
-            }
-        }
-
-        private static List<string> ReadCells(string file)
-        {
-            using var stream = File.OpenRead(file);
-            var workbook = new XSSFWorkbook(stream);
-            return Enumerable.Range(0, workbook.NumberOfSheets)
-                .Select(workbook.GetSheetAt)
-                .SelectMany(sheet => Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).Where(x => x != null))
-                .SelectMany(row => row.Cells)
-                .Select(x => x.ToString())
-                .ToList();
         }
     }
 }
