@@ -364,7 +364,7 @@ namespace ZALLATRA.Logic.ExportToExcel
 
         private static void StartExcel(string path)
         {
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo( path )
                 {

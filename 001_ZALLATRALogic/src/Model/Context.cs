@@ -86,9 +86,8 @@ namespace ZALLATRA.Logic.Model
                 Families = Logic.GetAllFamilies();
                 Logic.Revit.UpdateFamiliesStatus(Families);
 
-                // Handlers still see IsLoaded as false.
-                OnLoaded?.Invoke(this, EventArgs.Empty);
                 IsLoaded = true;
+                OnLoaded?.Invoke(this, EventArgs.Empty);
             }
         }
         public sealed class Quantities : Context
@@ -98,8 +97,8 @@ namespace ZALLATRA.Logic.Model
             {
                 RuntimeSettings = runtimeSettings ?? new RuntimeSettings();
                 // The constructor returns before Levels and ProductQuantities are set, and
-                // OnLoaded is raised on a thread-pool thread.
-                Task.Run(Load);
+                // OnLoaded is raised on a thread-pool thread. A failed load is reported through Logger.
+                Task.Run(Load).ContinueWith(x => Logger.Error(x.Exception.GetBaseException()), TaskContinuationOptions.OnlyOnFaulted);
             }
 
             /// <summary>
@@ -113,8 +112,8 @@ namespace ZALLATRA.Logic.Model
                 Levels = await Logic.Revit.GetLevels();
                 ProductQuantities = await Logic.Revit.GetProductQuantities();
 
-                OnLoaded?.Invoke(this, EventArgs.Empty);
                 IsLoaded = true;
+                OnLoaded?.Invoke(this, EventArgs.Empty);
             }
         }
         public sealed class Setting : Context

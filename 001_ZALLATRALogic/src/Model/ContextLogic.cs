@@ -491,10 +491,10 @@ namespace ZALLATRA.Logic.Model
         public void LoadAllFittingFamilies()
         {
             // Fire-and-forget: callers cannot await completion, and exceptions from the task are
-            // not observed. Context.CableTrayTypes is enumerated on a worker thread, so it must
-            // not be modified until this task finishes, or ForEach throws
-            // InvalidOperationException.
-            Task.Run(() => { Context.CableTrayTypes.ForEach(x => { Revit.LoadFittingFamilies(x); }); });
+            // not observed. The worker thread enumerates a copy of Context.CableTrayTypes, so a
+            // type added meanwhile does not stop the loading.
+            var cableTrayTypes = Context.CableTrayTypes.ToList();
+            Task.Run(() => { cableTrayTypes.ForEach(x => { Revit.LoadFittingFamilies(x); }); });
         }
 
         public void LoadFittingFamilies(CableTrayTypeProxy cableTrayType)

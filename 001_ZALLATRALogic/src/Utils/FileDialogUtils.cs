@@ -37,7 +37,7 @@ namespace ZALLATRA.Logic.Utils
             // The date stamp uses the yyyy-MM-dd format, so "Trays.xlsx" becomes
             // "Trays_<yyyy-MM-dd>.xlsx".
             var fileName = Path.GetFileNameWithoutExtension(suggestedPath) + "_" + dateStr;
-            var fileNameWithExtension = Path.ChangeExtension(fileName, defaultExtension);
+            var fileNameWithExtension = fileName + "." + defaultExtension;
             if (string.IsNullOrWhiteSpace(startLocationPath))
                 return fileNameWithExtension;
             // The folder is created as a side effect of suggesting a name.
@@ -71,7 +71,7 @@ namespace ZALLATRA.Logic.Utils
                 ? startNumInList
                 : 1;
             var newFileName = $"{fileName}_{++startNum}";
-            return Path.ChangeExtension(newFileName, defaultExtension);
+            return newFileName + "." + defaultExtension;
         }
 
         private static string SuggestedStartLocation(string suggestedPath)

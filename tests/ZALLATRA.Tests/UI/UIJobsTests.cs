@@ -91,7 +91,7 @@ namespace ZALLATRA.Tests.UI
         {
             var context = new Context.Quantities(NewPaths(), new DesignRevitLogic());
             var viewModel = new QuantitiesViewModel(context, null);
-            Assert.True(SpinWait.SpinUntil(() => context.IsLoaded, 5000));
+            Assert.True(SpinWait.SpinUntil(() => viewModel.ProductQuantities != null, 5000));
             Assert.Equal(new[] { "CT001", "F001", "CT002" }, viewModel.ProductQuantities.Select(x => x.Product.PartNr));
 
             viewModel.Levels.Single(x => x.Level.Id == 2).IsChecked = false;

@@ -813,7 +813,7 @@ namespace ZALLATRA.Logic.Model.RevitProxy
         OST_ControlLocal = -2000774,
         OST_ControlAxisZ = -2000773,
         OST_ControlAxisY = -2000772,
-        OST_ControlAxisX = -2000721,
+        OST_ControlAxisX = -2000771,
         OST_XRayConstrainedProfileEdge = -2000720,
         OST_XRayImplicitPathCurve = -2000719,
         OST_XRayPathPoint = -2000718,
