@@ -22,12 +22,10 @@ namespace ZALLATRA.Revit.Logic.Parameters
                 {
                     // Entries are set through the indexer in the order written, so a key listed
                     // twice keeps its later value and no duplicate-key exception is thrown.
-                    // GroupTypeId.General is listed first with Invalid and later with General, so
-                    // it ends up mapped to General. After the build, no entry maps to Invalid.
-                    // Moving or removing either General line changes what that key returns.
+                    // The empty identifier is the unassigned ('Other') group and maps to Invalid.
                     _forgeGroups = new Dictionary<ForgeTypeId, ParameterGroupProxy>
                     {
-                        [GroupTypeId.General] = ParameterGroupProxy.Invalid,
+                        [new ForgeTypeId()] = ParameterGroupProxy.Invalid,
                         [GroupTypeId.AdskModelProperties] = ParameterGroupProxy.AdskModelProperties,
                         [GroupTypeId.AlternateUnits] = ParameterGroupProxy.AlternateUnits,
                         [GroupTypeId.AnalysisResults] = ParameterGroupProxy.AnalysisResults,
