@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using ZALLATRA.Logic;
 
 namespace ZALLATRA.UI.MVVM
 {
@@ -37,9 +38,9 @@ namespace ZALLATRA.UI.MVVM
             {
                 CommandAction?.Invoke();
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-
+                Logger.Error(exception);
             }
         }
     }

@@ -55,7 +55,7 @@ public class CreateCableTrayViewModel : ViewModel
             this.WhenAnyValue(x => x.CableTraySizes)
                 .Subscribe(cableTraySizes =>
                 {
-                    if (SelectedCableTraySize == null)
+                    if (SelectedCableTraySize == null || cableTraySizes?.Contains(SelectedCableTraySize) == false)
                         SelectedCableTraySize = cableTraySizes?.FirstOrDefault();
                 });
 

@@ -54,9 +54,9 @@ public class LoadFamiliesViewModel : ViewModel
         SelectedFamily = Families?.FirstOrDefault(x => x.Family.Name == _selectedFamilyName);
     }
 
-    private async void OnSearchTextChanged(string c)
+    private void OnSearchTextChanged(string c)
     {
-        await Task.Run(FilterFamilies);
+        FilterFamilies();
     }
 
 

@@ -137,14 +137,6 @@ namespace ZALLATRA.UI.ViewModels
 			this.WhenAnyValue(x => x.SelectedMountingMode)
 				.Subscribe(mountingMode =>
 				{
-					if (_isUpdatingLoadedFamilies)
-						return;
-
-					_mountingModeFamilies.TryGetValue(mountingMode, out var selectedFamilyName);
-					Families = _context.Logic.GetMountingFamilies(mountingMode).Where(x => x.IsLoaded).ToArray();
-					SelectedFamily = Families.FirstOrDefault(x => x.Name == selectedFamilyName)
-						?? Families.FirstOrDefault();
-
 					IsFlatwiseFamily = SelectedMountingMode == MountingMode.WallFlatwise;
 
 					IsCeiling = SelectedMountingMode switch
@@ -153,6 +145,14 @@ namespace ZALLATRA.UI.ViewModels
 						MountingMode.Ceiling => true,
 						_ => false,
 					};
+
+					if (_isUpdatingLoadedFamilies)
+						return;
+
+					_mountingModeFamilies.TryGetValue(mountingMode, out var selectedFamilyName);
+					Families = _context.Logic.GetMountingFamilies(mountingMode).Where(x => x.IsLoaded).ToArray();
+					SelectedFamily = Families.FirstOrDefault(x => x.Name == selectedFamilyName)
+						?? Families.FirstOrDefault();
 				});
 
 			this.WhenAnyValue(x => x.SelectedFamily)
@@ -161,6 +161,8 @@ namespace ZALLATRA.UI.ViewModels
 					_mountingModeFamilies[SelectedMountingMode] = value?.Name;
 					var family = value?.Name.ToLower();
 					IsNLevelsFamily = !string.IsNullOrWhiteSpace(family) && (family.Contains("nlevel") || family.Contains("nуровней"));
+					if (!IsNLevelsFamily && SelectedLevelsCount > 4)
+						SelectedLevelsCount = 4;
 				});
 
 			this.WhenAnyValue(x => x.IsAutoSetLevels).Subscribe(value =>

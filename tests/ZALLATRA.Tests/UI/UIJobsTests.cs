@@ -70,7 +70,7 @@ namespace ZALLATRA.Tests.UI
         {
             var context = NewContext();
             var material = context.Products.GetMaterial("M");
-            var ladder = context.Logic.CreateCableTrayType(context.Products.GetProductCableTrayType("LP"), material, 4, 3000);
+            var ladder = context.Logic.CreateCableTrayType(context.Products.GetProductCableTrayType("LP-60"), material, 4, 3000);
             var channel = context.Logic.CreateCableTrayType(context.Products.GetProductCableTrayType("KP"), material, 4, 3000);
 
             var viewModel = new CreateCableTrayViewModel(context);
@@ -84,6 +84,9 @@ namespace ZALLATRA.Tests.UI
                 .Select(x => new CableTraySize(x.Height, x.Width))
                 .Distinct();
             Assert.Equal(expected, viewModel.CableTraySizes);
+            // The channel's size is kept only where the ladder has it too.
+            Assert.Contains(viewModel.SelectedCableTraySize, viewModel.CableTraySizes);
+            Assert.Equal(viewModel.SelectedCableTraySize, context.SelectedCableTraySize);
         }
 
         [Fact]
