@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.Logic.Utils;
