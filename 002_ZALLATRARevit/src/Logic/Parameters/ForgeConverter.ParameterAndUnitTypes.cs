@@ -39,14 +39,10 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.LinearForce] = SpecTypeId.LinearForce;
                     _parameterTypes[ParameterTypeProxy.AreaForce] = SpecTypeId.AreaForce;
                     _parameterTypes[ParameterTypeProxy.Moment] = SpecTypeId.Moment;
-                    // Several proxy names differ from the spec they map to, here and in entries
-                    // such as VentilationLoad, HvacVolume, Perimeter, MoistureDiffusivity and
-                    // PipeMass. The table, not the name, decides the spec, so check the target
-                    // when adding or renaming an entry.
-                    _parameterTypes[ParameterTypeProxy.NumberOfConductorPolesInLaminationsPack] = SpecTypeId.Int.NumberOfPoles;
-                    // VentilationLoad, like Material and Image, maps to a spec under
+                    _parameterTypes[ParameterTypeProxy.NumberOfPoles] = SpecTypeId.Int.NumberOfPoles;
+                    // LoadClassification, like Material and Image, maps to a spec under
                     // SpecTypeId.Reference, not to a measured quantity.
-                    _parameterTypes[ParameterTypeProxy.VentilationLoad] = SpecTypeId.Reference.LoadClassification;
+                    _parameterTypes[ParameterTypeProxy.LoadClassification] = SpecTypeId.Reference.LoadClassification;
                     _parameterTypes[ParameterTypeProxy.Image] = SpecTypeId.Reference.Image;
                     _parameterTypes[ParameterTypeProxy.MultilineText] = SpecTypeId.String.MultilineText;
                     _parameterTypes[ParameterTypeProxy.HvacDensity] = SpecTypeId.HvacDensity;
@@ -60,7 +56,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.HvacAirflow] = SpecTypeId.AirFlow;
                     _parameterTypes[ParameterTypeProxy.DuctSize] = SpecTypeId.DuctSize;
                     _parameterTypes[ParameterTypeProxy.HvacCrossSection] = SpecTypeId.CrossSection;
-                    _parameterTypes[ParameterTypeProxy.HvacLoad] = SpecTypeId.HeatGain;
+                    _parameterTypes[ParameterTypeProxy.HvacHeatGain] = SpecTypeId.HeatGain;
                     _parameterTypes[ParameterTypeProxy.ElectricalCurrent] = SpecTypeId.Current;
                     _parameterTypes[ParameterTypeProxy.ElectricalPotential] = SpecTypeId.ElectricalPotential;
                     _parameterTypes[ParameterTypeProxy.ElectricalFrequency] = SpecTypeId.ElectricalFrequency;
@@ -77,7 +73,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.PipingTemperature] = SpecTypeId.PipingTemperature;
                     _parameterTypes[ParameterTypeProxy.PipingVelocity] = SpecTypeId.PipingVelocity;
                     _parameterTypes[ParameterTypeProxy.PipingViscosity] = SpecTypeId.PipingViscosity;
-                    _parameterTypes[ParameterTypeProxy.DePipeDimension] = SpecTypeId.PipeSize;
+                    _parameterTypes[ParameterTypeProxy.PipeSize] = SpecTypeId.PipeSize;
                     _parameterTypes[ParameterTypeProxy.PipingRoughness] = SpecTypeId.PipingRoughness;
                     _parameterTypes[ParameterTypeProxy.Stress] = SpecTypeId.Stress;
                     _parameterTypes[ParameterTypeProxy.UnitWeight] = SpecTypeId.UnitWeight;
@@ -89,32 +85,30 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.LineLoad] = SpecTypeId.LinearForce;
                     _parameterTypes[ParameterTypeProxy.LinearForcePerUnitLength] = SpecTypeId.LinearForceScale;
                     _parameterTypes[ParameterTypeProxy.AreaForcePerUnitArea] = SpecTypeId.AreaForceScale;
-                    // HvacVolume maps to the piping volume spec, so an HVAC volume parameter is
-                    // created with that spec.
-                    _parameterTypes[ParameterTypeProxy.HvacVolume] = SpecTypeId.PipingVolume;
+                    _parameterTypes[ParameterTypeProxy.PipingVolume] = SpecTypeId.PipingVolume;
                     _parameterTypes[ParameterTypeProxy.HvacViscosity] = SpecTypeId.HvacViscosity;
                     _parameterTypes[ParameterTypeProxy.HeatTransferCoefficient] = SpecTypeId.HeatTransferCoefficient;
                     _parameterTypes[ParameterTypeProxy.HvacAirflowDensity] = SpecTypeId.AirFlowDensity;
                     _parameterTypes[ParameterTypeProxy.Slope] = SpecTypeId.Slope;
                     _parameterTypes[ParameterTypeProxy.HvacCoolingLoad] = SpecTypeId.CoolingLoad;
-                    _parameterTypes[ParameterTypeProxy.HvacCoolingLoadIntensity] = SpecTypeId.CoolingLoadDividedByArea;
-                    _parameterTypes[ParameterTypeProxy.HvacCoolingLoadDensity] = SpecTypeId.CoolingLoadDividedByVolume;
+                    _parameterTypes[ParameterTypeProxy.HvacCoolingLoadDividedByArea] = SpecTypeId.CoolingLoadDividedByArea;
+                    _parameterTypes[ParameterTypeProxy.HvacCoolingLoadDividedByVolume] = SpecTypeId.CoolingLoadDividedByVolume;
                     _parameterTypes[ParameterTypeProxy.HvacHeatingLoad] = SpecTypeId.HeatingLoad;
-                    _parameterTypes[ParameterTypeProxy.HvacHeatingLoadIntensity] = SpecTypeId.HeatingLoadDividedByArea;
-                    _parameterTypes[ParameterTypeProxy.HvacHeatingLoadDensity] = SpecTypeId.HeatingLoadDividedByVolume;
-                    _parameterTypes[ParameterTypeProxy.AirflowSpecificDensity] = SpecTypeId.AirFlowDividedByVolume;
-                    _parameterTypes[ParameterTypeProxy.AirflowDensity] = SpecTypeId.AirFlowDividedByCoolingLoad;
-                    _parameterTypes[ParameterTypeProxy.CoolingLoadDensity] = SpecTypeId.AreaDividedByCoolingLoad;
+                    _parameterTypes[ParameterTypeProxy.HvacHeatingLoadDividedByArea] = SpecTypeId.HeatingLoadDividedByArea;
+                    _parameterTypes[ParameterTypeProxy.HvacHeatingLoadDividedByVolume] = SpecTypeId.HeatingLoadDividedByVolume;
+                    _parameterTypes[ParameterTypeProxy.HvacAirflowDividedByVolume] = SpecTypeId.AirFlowDividedByVolume;
+                    _parameterTypes[ParameterTypeProxy.HvacAirflowDividedByCoolingLoad] = SpecTypeId.AirFlowDividedByCoolingLoad;
+                    _parameterTypes[ParameterTypeProxy.HvacAreaDividedByCoolingLoad] = SpecTypeId.AreaDividedByCoolingLoad;
                     _parameterTypes[ParameterTypeProxy.WireSize] = SpecTypeId.WireDiameter;
                     _parameterTypes[ParameterTypeProxy.HvacSlope] = SpecTypeId.HvacSlope;
-                    _parameterTypes[ParameterTypeProxy.DePipingSlope] = SpecTypeId.PipingSlope;
+                    _parameterTypes[ParameterTypeProxy.PipingSlope] = SpecTypeId.PipingSlope;
                     _parameterTypes[ParameterTypeProxy.Currency] = SpecTypeId.Currency;
                     _parameterTypes[ParameterTypeProxy.Efficacy] = SpecTypeId.Efficacy;
                     _parameterTypes[ParameterTypeProxy.ElectricalWattage] = SpecTypeId.Wattage;
                     _parameterTypes[ParameterTypeProxy.ColorTemperature] = SpecTypeId.ColorTemperature;
                     _parameterTypes[ParameterTypeProxy.ElectricalLuminousIntensity] = SpecTypeId.LuminousIntensity;
-                    _parameterTypes[ParameterTypeProxy.LuminousExitance] = SpecTypeId.Luminance;
-                    _parameterTypes[ParameterTypeProxy.HeatingLoadDensity] = SpecTypeId.AreaDividedByHeatingLoad;
+                    _parameterTypes[ParameterTypeProxy.ElectricalLuminance] = SpecTypeId.Luminance;
+                    _parameterTypes[ParameterTypeProxy.HvacAreaDividedByHeatingLoad] = SpecTypeId.AreaDividedByHeatingLoad;
                     _parameterTypes[ParameterTypeProxy.Factor] = SpecTypeId.Factor;
                     _parameterTypes[ParameterTypeProxy.ElectricalTemperature] = SpecTypeId.ElectricalTemperature;
                     _parameterTypes[ParameterTypeProxy.ElectricalCableTraySize] = SpecTypeId.CableTraySize;
@@ -125,7 +119,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.HvacDuctInsulation] = SpecTypeId.DuctInsulationThickness;
                     _parameterTypes[ParameterTypeProxy.HvacDuctLining] = SpecTypeId.DuctLiningThickness;
                     _parameterTypes[ParameterTypeProxy.PipeInsulationThickness] = SpecTypeId.PipeInsulationThickness;
-                    _parameterTypes[ParameterTypeProxy.HvacInsulationLiningResistance] = SpecTypeId.ThermalResistance;
+                    _parameterTypes[ParameterTypeProxy.HvacThermalResistance] = SpecTypeId.ThermalResistance;
                     _parameterTypes[ParameterTypeProxy.HvacThermalMass] = SpecTypeId.ThermalMass;
                     _parameterTypes[ParameterTypeProxy.Acceleration] = SpecTypeId.Acceleration;
                     _parameterTypes[ParameterTypeProxy.BarDiameter] = SpecTypeId.BarDiameter;
@@ -136,7 +130,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.Mass] = SpecTypeId.Mass;
                     _parameterTypes[ParameterTypeProxy.MassPerUnitLength] = SpecTypeId.MassPerUnitLength;
                     _parameterTypes[ParameterTypeProxy.MomentOfInertia] = SpecTypeId.MomentOfInertia;
-                    _parameterTypes[ParameterTypeProxy.Perimeter] = SpecTypeId.SurfaceAreaPerUnitLength;
+                    _parameterTypes[ParameterTypeProxy.SurfaceArea] = SpecTypeId.SurfaceAreaPerUnitLength;
                     _parameterTypes[ParameterTypeProxy.Period] = SpecTypeId.Period;
                     _parameterTypes[ParameterTypeProxy.Pulsation] = SpecTypeId.Pulsation;
                     _parameterTypes[ParameterTypeProxy.ReinforcementArea] = SpecTypeId.ReinforcementArea;
@@ -155,10 +149,10 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     _parameterTypes[ParameterTypeProxy.ThermalConductivity] = SpecTypeId.ThermalConductivity;
                     _parameterTypes[ParameterTypeProxy.SpecificHeat] = SpecTypeId.SpecificHeat;
                     _parameterTypes[ParameterTypeProxy.SpecificHeatOfVaporization] = SpecTypeId.SpecificHeatOfVaporization;
-                    _parameterTypes[ParameterTypeProxy.MoistureDiffusivity] = SpecTypeId.Permeability;
+                    _parameterTypes[ParameterTypeProxy.HvacPermeability] = SpecTypeId.Permeability;
                     _parameterTypes[ParameterTypeProxy.ElectricalResistivity] = SpecTypeId.ElectricalResistivity;
                     _parameterTypes[ParameterTypeProxy.MassDensity] = SpecTypeId.MassDensity;
-                    _parameterTypes[ParameterTypeProxy.PipeMass] = SpecTypeId.MassPerUnitArea;
+                    _parameterTypes[ParameterTypeProxy.MassPerUnitArea] = SpecTypeId.MassPerUnitArea;
                     _parameterTypes[ParameterTypeProxy.PipeDimension] = SpecTypeId.PipeDimension;
                     _parameterTypes[ParameterTypeProxy.PipingMass] = SpecTypeId.PipingMass;
                     _parameterTypes[ParameterTypeProxy.PipeMassPerUnitLength] = SpecTypeId.PipeMassPerUnitLength;
