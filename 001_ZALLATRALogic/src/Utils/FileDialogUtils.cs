@@ -62,12 +62,12 @@ namespace ZALLATRA.Logic.Utils
                     .ToArray();
 
             // Natural ordering puts _10 after _9, so the last file carries the highest number.
-            var maxNum = fileList.LastOrDefault()?.Name;
-            var maxNumStringWithoutExtension = Path.GetFileNameWithoutExtension(maxNum);
+            var lastFileName = fileList.LastOrDefault()?.Name;
+            var lastFileNameWithoutExtension = Path.GetFileNameWithoutExtension(lastFileName);
 
             // If only the unnumbered file exists, numbering starts at 1 and the increment below
             // makes it _2. If _2 and _3 exist, the result is _4.
-            var startNum = fileList.Any() && int.TryParse(maxNumStringWithoutExtension?.Substring(fileName.Length + 1), out var startNumInList)
+            var startNum = fileList.Any() && int.TryParse(lastFileNameWithoutExtension?.Substring(fileName.Length + 1), out var startNumInList)
                 ? startNumInList
                 : 1;
             var newFileName = $"{fileName}_{++startNum}";

@@ -67,16 +67,16 @@ namespace ZALLATRA.Logic.Utils
                 isLetter2 = char.IsDigit(c2);
                 if (!isLetter && !isLetter2)
                 {
-                    var isLetter1 = char.IsLetter(c1);
-                    var isLetter3 = char.IsLetter(c2);
-                    if (isLetter1 && isLetter3)
+                    var c1IsLetter = char.IsLetter(c1);
+                    var c2IsLetter = char.IsLetter(c2);
+                    if (c1IsLetter && c2IsLetter)
                     {
                         // Both letters are upper-cased so that "a" and "A" compare equal.
                         var intermediateRes = String.CompareOrdinal(char.ToUpper(c1).ToString(), char.ToUpper(c2).ToString());
                         if (intermediateRes != 0)
                             return Math.Sign(intermediateRes);
                     }
-                    else if (!isLetter1 && !isLetter3)
+                    else if (!c1IsLetter && !c2IsLetter)
                     {
                         // Two symbols compare by character code. A symbol sorts before a letter.
                         var intermediateRes = c1.CompareTo(c2);
@@ -86,7 +86,7 @@ namespace ZALLATRA.Logic.Utils
                     else
                     {
                         //if not letter and letter
-                        if (!isLetter1)
+                        if (!c1IsLetter)
                             return -1;
                         //if letter and not letter
                         return 1;
@@ -159,20 +159,20 @@ namespace ZALLATRA.Logic.Utils
                 return -1;
             if (len > len2)
                 return 1;
-            //If lenghts are equal then compare each char
+            //If lengths are equal then compare each char
             var ptr = nzStartS1;
             var ptr2 = nzStartS2;
             while (ptr <= i1)
             {
-                var num = s1[ptr].CompareTo(s2[ptr2]);
+                var charComparison = s1[ptr].CompareTo(s2[ptr2]);
                 // May return any non-zero magnitude. Compare applies Math.Sign to it.
-                if (num != 0)
-                    return num;
+                if (charComparison != 0)
+                    return charComparison;
                 ptr++;
                 ptr2++;
             }
             //If all nums are equal
-            //Caluculating count of zeros for different situations
+            //Calculating count of zeros for different situations
             var countNzeroes = endpointS1 - i1Preserved;
             var countNzeroes2 = endpointS2 - i2Preserved;
             if (countNzeroes == countNzeroes2)
