@@ -42,7 +42,7 @@ namespace ZALLATRA.Logic.ExportToExcel
             }
 
             var path = _revitLogic.GetDocumentPath();
-            var filePath = FileDialogUtils.GetSaveFilePath("Excel Files (*.xlsx)|*.xlsx", path, "xlsx");
+            var filePath = FileDialogUtils.GetSaveFilePath(FileDialogUtils.ExcelFilesFilter, path, FileDialogUtils.ExcelExtension);
 
             // An empty path means the dialog was cancelled. Nothing is written.
             if (string.IsNullOrWhiteSpace(filePath))
@@ -259,7 +259,7 @@ namespace ZALLATRA.Logic.ExportToExcel
             // index still advances, so notes stay in column 8.
             if (item.Product is { Weight: > 0 })
             {
-                dataRow.CreateCell(columnIndex++).SetCellValue(item.Product?.Weight ?? 0);
+                dataRow.CreateCell(columnIndex++).SetCellValue(item.Product.Weight);
             }
             else
             {
@@ -336,8 +336,8 @@ namespace ZALLATRA.Logic.ExportToExcel
         private static void SetGroupHeaderStyle(ICell cell)
         {
             var workbook = cell.Sheet.Workbook;
-            var headerFont = (XSSFFont)workbook.CreateFont();
-            XSSFCellStyle headerStyle = (XSSFCellStyle)workbook.CreateCellStyle();
+            var headerFont = workbook.CreateFont();
+            var headerStyle = workbook.CreateCellStyle();
 
             headerFont.IsBold = true;
             headerFont.Underline = FontUnderlineType.Single;

@@ -373,9 +373,9 @@ namespace ZALLATRA.Logic.Model
         {
             // Only the top directory is scanned. A missing directory makes GetFiles throw
             // DirectoryNotFoundException.
-            var paths = new DirectoryInfo(Context.AppPaths.GetFamiliesPath2019(Context.Settings));
+            var familiesDirectory = new DirectoryInfo(Context.AppPaths.GetFamiliesPath2019(Context.Settings));
 
-            return paths
+            return familiesDirectory
                 .GetFiles("*.rfa", SearchOption.TopDirectoryOnly)
                 .Where(x =>
                     !x.Name.Contains(".00"))
@@ -469,8 +469,8 @@ namespace ZALLATRA.Logic.Model
         {
             var split = typeCommentString.Split('_');
 
-            var cableTrayClass = int.TryParse(split.ElementAtOrDefault(0), out var value)
-                ? value
+            var cableTrayClass = int.TryParse(split.ElementAtOrDefault(0), out var parsedClass)
+                ? parsedClass
                 : 4;
 
             var type =
@@ -478,8 +478,8 @@ namespace ZALLATRA.Logic.Model
             var material =
                 Context.Products.GetMaterial(split.ElementAtOrDefault(2));
 
-            var cableTrayLength = int.TryParse(split.ElementAtOrDefault(3), out var value2)
-                ? value2
+            var cableTrayLength = int.TryParse(split.ElementAtOrDefault(3), out var parsedLength)
+                ? parsedLength
                 : 0;
 
             return new CableTrayTypeProxy(type, material, cableTrayClass, cableTrayLength, name)
@@ -545,18 +545,18 @@ namespace ZALLATRA.Logic.Model
             return mountingMode switch
             {
                 MountingMode.Ceiling => GetMountingFamilies()
-                    .Where(x => x.Name.Contains("Ceiling") && !x.Name.Contains("Floor") ||
-                                x.Name.Contains("Потолок") && !x.Name.Contains("Пол")).ToArray(),
+                    .Where(x => x.Name.Contains(AppConstants.CeilingEn) && !x.Name.Contains(AppConstants.FloorEn) ||
+                                x.Name.Contains(AppConstants.CeilingRu) && !x.Name.Contains(AppConstants.FloorRu)).ToArray(),
                 MountingMode.CeilingFloor => GetMountingFamilies()
-                    .Where(x => x.Name.Contains("Ceiling-Floor") || x.Name.Contains("Потолок-Пол")).ToArray(),
+                    .Where(x => x.Name.Contains(AppConstants.CeilingFloorEn) || x.Name.Contains(AppConstants.CeilingFloorRu)).ToArray(),
                 MountingMode.Floor => GetMountingFamilies()
-                    .Where(x => x.Name.Contains("Floor") && !x.Name.Contains("Ceiling") ||
-                                x.Name.Contains("Пол") && !x.Name.Contains("Потолок")).ToArray(),
+                    .Where(x => x.Name.Contains(AppConstants.FloorEn) && !x.Name.Contains(AppConstants.CeilingEn) ||
+                                x.Name.Contains(AppConstants.FloorRu) && !x.Name.Contains(AppConstants.CeilingRu)).ToArray(),
                 MountingMode.Wall => GetMountingFamilies()
-                    .Where(x => x.Name.Contains("Wall") && !x.Name.Contains("Wall-Flatwise") ||
-                                x.Name.Contains("Стена") && !x.Name.Contains("Стена-Плашмя")).ToArray(),
+                    .Where(x => x.Name.Contains(AppConstants.WallEn) && !x.Name.Contains(AppConstants.WallFlatwiseEn) ||
+                                x.Name.Contains(AppConstants.WallRu) && !x.Name.Contains(AppConstants.WallFlatwiseRu)).ToArray(),
                 MountingMode.WallFlatwise => GetMountingFamilies().Where(x =>
-                    x.Name.Contains("Wall-Flatwise") || x.Name.Contains("Стена-Плашмя")).ToArray(),
+                    x.Name.Contains(AppConstants.WallFlatwiseEn) || x.Name.Contains(AppConstants.WallFlatwiseRu)).ToArray(),
                 _ => GetMountingFamilies()
             };
         }
@@ -602,8 +602,8 @@ namespace ZALLATRA.Logic.Model
                                            CableTrayShapeProxy.Ladder
                                ? PartTypeProxy.LadderCableTrayVerticalElbow
                                : PartTypeProxy.ChannelCableTrayVerticalElbow) &&
-                            !x.Name.ToLower().Contains("down") &&
-                            !x.Name.ToLower().Contains("низ") &&
+                            !x.Name.ToLower().Contains(AppConstants.DownEn) &&
+                            !x.Name.ToLower().Contains(AppConstants.DownRu) &&
                             IsCompatible(cableTrayType, x)).ToArray();
         }
 
@@ -619,8 +619,8 @@ namespace ZALLATRA.Logic.Model
                                            CableTrayShapeProxy.Ladder
                                ? PartTypeProxy.LadderCableTrayVerticalElbow
                                : PartTypeProxy.ChannelCableTrayVerticalElbow) &&
-                            !x.Name.ToLower().Contains("up") &&
-                            !x.Name.ToLower().Contains("верх") &&
+                            !x.Name.ToLower().Contains(AppConstants.UpEn) &&
+                            !x.Name.ToLower().Contains(AppConstants.UpRu) &&
                             IsCompatible(cableTrayType, x)).ToArray();
         }
 
@@ -673,9 +673,7 @@ namespace ZALLATRA.Logic.Model
         private static bool IsCompatible(CableTrayTypeProxy cableTrayType, FamilyProxy family)
         {
             var hasFittings = TypeFittings.TryGetValue(cableTrayType.ProductCableTrayType.Id, out var fittings);
-            var isListed = hasFittings && fittings.Contains(family.Name);
-            var result = isListed;
-            return result;
+            return hasFittings && fittings.Contains(family.Name);
         }
 
         /// <summary>
@@ -782,17 +780,17 @@ namespace ZALLATRA.Logic.Model
         {
             if (material == "Л")
             {
-                material = "L";
+                material = AppConstants.Data.Material.L;
             }
 
             if (material == "М")
             {
-                material = "M";
+                material = AppConstants.Data.Material.M;
             }
 
             if (material == "Н")
             {
-                material = "N";
+                material = AppConstants.Data.Material.N;
             }
 
             if (Context.Settings.Material == material)
