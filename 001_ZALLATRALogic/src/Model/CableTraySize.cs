@@ -6,7 +6,7 @@ namespace ZALLATRA.Logic.Model
     public class CableTraySize
     {
         /// <summary>
-        /// Conctructor.
+        /// Constructor.
         /// </summary>
         /// <param name="height">Height.</param>
         /// <param name="width">Width.</param>

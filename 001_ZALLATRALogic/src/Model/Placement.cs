@@ -1,5 +1,3 @@
-using System;
-
 #nullable enable
 namespace ZALLATRA.Logic.Model;
 

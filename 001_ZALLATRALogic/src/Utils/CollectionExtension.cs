@@ -107,10 +107,10 @@ namespace ZALLATRA.Logic.Utils
             // Both indices are checked against the current count. newIndex is the position in the
             // final list, so [a,b,c] with Move(0, 2) gives [b,c,a].
             if (oldIndex < 0 || oldIndex >= collection.Count)
-                throw new System.ArgumentOutOfRangeException(nameof(oldIndex), oldIndex,
+                throw new ArgumentOutOfRangeException(nameof(oldIndex), oldIndex,
                     $@"Must be >= 0 and < {collection.Count}");
             if (newIndex < 0 || newIndex >= collection.Count)
-                throw new System.ArgumentOutOfRangeException(nameof(newIndex), newIndex,
+                throw new ArgumentOutOfRangeException(nameof(newIndex), newIndex,
                     $@"Must be >= 0 and < {collection.Count}");
 
             // Read the item before RemoveAt, because removal shifts every later element down one
