@@ -44,8 +44,8 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
                 case Placement placementMode:
                     return placementMode switch
                     {
-                        Placement.Array => UILocalization.Label_Placemant_Array,
-                        Placement.Single => UILocalization.Label_Placemant_Single,
+                        Placement.Array => UILocalization.Label_Placement_Array,
+                        Placement.Single => UILocalization.Label_Placement_Single,
                         _ => placementMode
                     };
                 case ProductType productType:
