@@ -1,19 +1,19 @@
 using System;
 using System.Linq;
+using ZALLATRA.Logic.Application;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.Logic.Utils;
 using ZALLATRA.UI.MVVM;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Command = ZALLATRA.UI.MVVM.Command;
 
 namespace ZALLATRA.UI.ViewModels;
 
 public class LoadFamiliesViewModel : ViewModel
 {
     private readonly Context _context;
-    private readonly FamilyViewModel[] _aLlFamilies;
+    private readonly FamilyViewModel[] _allFamilies;
     private FamilyViewModel[] _mountingModeFamilies;
     private string _selectedFamilyName;
     private bool _isFiltering;
@@ -28,7 +28,7 @@ public class LoadFamiliesViewModel : ViewModel
     {
         _context = context;
         _selectedFamilyName = selectedFamilyName;
-        _aLlFamilies = _context.Logic.GetMountingFamilies().Select(x => new FamilyViewModel(x)).ToArray();
+        _allFamilies = _context.Logic.GetMountingFamilies().Select(x => new FamilyViewModel(x)).ToArray();
         
         this.WhenAnyValue(x => x.SelectedMountingMode)
             .Subscribe((mountingMode) =>
@@ -80,26 +80,26 @@ public class LoadFamiliesViewModel : ViewModel
     {
         return mountingMode switch
         {
-            MountingMode.All => _aLlFamilies.ToArray(),
-            MountingMode.Ceiling => _aLlFamilies
-                .Where(x => (x.Family.Name.Contains("Ceiling") && !x.Family.Name.Contains("Floor"))
-                            || (x.Family.Name.Contains("Потолок") && !x.Family.Name.Contains("Пол")))
+            MountingMode.All => _allFamilies.ToArray(),
+            MountingMode.Ceiling => _allFamilies
+                .Where(x => (x.Family.Name.Contains(AppConstants.CeilingEn) && !x.Family.Name.Contains(AppConstants.FloorEn))
+                            || (x.Family.Name.Contains(AppConstants.CeilingRu) && !x.Family.Name.Contains(AppConstants.FloorRu)))
                 .ToArray(),
-            MountingMode.CeilingFloor => _aLlFamilies
-                .Where(x => x.Family.Name.Contains("Ceiling-Floor") || x.Family.Name.Contains("Потолок-Пол"))
+            MountingMode.CeilingFloor => _allFamilies
+                .Where(x => x.Family.Name.Contains(AppConstants.CeilingFloorEn) || x.Family.Name.Contains(AppConstants.CeilingFloorRu))
                 .ToArray(),
-            MountingMode.Floor => _aLlFamilies
-                .Where(x => (x.Family.Name.Contains("Floor") && !x.Family.Name.Contains("Ceiling"))
-                            || (x.Family.Name.Contains("Пол") && !x.Family.Name.Contains("Потолок")))
+            MountingMode.Floor => _allFamilies
+                .Where(x => (x.Family.Name.Contains(AppConstants.FloorEn) && !x.Family.Name.Contains(AppConstants.CeilingEn))
+                            || (x.Family.Name.Contains(AppConstants.FloorRu) && !x.Family.Name.Contains(AppConstants.CeilingRu)))
                 .ToArray(),
-            MountingMode.Wall => _aLlFamilies
-                .Where(x => (x.Family.Name.Contains("Wall") && !x.Family.Name.Contains("Wall-Flatwise"))
-                            || (x.Family.Name.Contains("Стена") && !x.Family.Name.Contains("Стена-Плашмя")))
+            MountingMode.Wall => _allFamilies
+                .Where(x => (x.Family.Name.Contains(AppConstants.WallEn) && !x.Family.Name.Contains(AppConstants.WallFlatwiseEn))
+                            || (x.Family.Name.Contains(AppConstants.WallRu) && !x.Family.Name.Contains(AppConstants.WallFlatwiseRu)))
                 .ToArray(),
-            MountingMode.WallFlatwise => _aLlFamilies
-                .Where(x => (x.Family.Name.Contains("Wall-Flatwise") || x.Family.Name.Contains("Стена-Плашмя")))
+            MountingMode.WallFlatwise => _allFamilies
+                .Where(x => (x.Family.Name.Contains(AppConstants.WallFlatwiseEn) || x.Family.Name.Contains(AppConstants.WallFlatwiseRu)))
                 .ToArray(),
-            _ => _aLlFamilies,
+            _ => _allFamilies,
         };
     }
 

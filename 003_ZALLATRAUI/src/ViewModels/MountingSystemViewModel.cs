@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using ZALLATRA.Logic.Application;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.Logic.Resources;
@@ -108,7 +109,7 @@ namespace ZALLATRA.UI.ViewModels
 			Interval = UnitConverter.ConvertFromInternalUnits(_context.Settings.Interval, lengthDisplayUnit).ToStringInvariant();
 			LengthUnit = _context.Settings.LengthDisplayUnit.GetDisplayUnit();
 
-			UpdateSetConsolesDescription(IsAutoSetLevels);
+			UpdateSetLevelsDescription(IsAutoSetLevels);
 
 			this.WhenAnyValue(x => x.SelectedClass)
 				.Subscribe(value => _context.Logic.UpdateClass(value));
@@ -116,13 +117,12 @@ namespace ZALLATRA.UI.ViewModels
 			this.WhenAnyValue(x => x.SelectedLevelsCount)
 				.Subscribe(value =>
 				{
-					var isNLevelsFamily = IsNLevelsFamily;
 					switch (value)
 					{
 						case var _ when value < 1:
 							SelectedLevelsCount = 1;
 							break;
-						case var _ when value > 4 && !isNLevelsFamily:
+						case var _ when value > 4 && !IsNLevelsFamily:
 							SelectedLevelsCount = 4;
 							break;
 						default:
@@ -159,8 +159,8 @@ namespace ZALLATRA.UI.ViewModels
 				.Subscribe(value =>
 				{
 					_mountingModeFamilies[SelectedMountingMode] = value?.Name;
-					var family = value?.Name.ToLower();
-					IsNLevelsFamily = !string.IsNullOrWhiteSpace(family) && (family.Contains("nlevel") || family.Contains("nуровней"));
+					var familyName = value?.Name.ToLower();
+					IsNLevelsFamily = !string.IsNullOrWhiteSpace(familyName) && (familyName.Contains("nlevel") || familyName.Contains("nуровней"));
 					if (!IsNLevelsFamily && SelectedLevelsCount > 4)
 						SelectedLevelsCount = 4;
 				});
@@ -168,7 +168,7 @@ namespace ZALLATRA.UI.ViewModels
 			this.WhenAnyValue(x => x.IsAutoSetLevels).Subscribe(value =>
 			{
 				_context.Logic.UpdateIsAutoSetLevels(value);
-				UpdateSetConsolesDescription(value);
+				UpdateSetLevelsDescription(value);
 			});
 
 			this.WhenAnyValue(x => x.SelectedCeilingElevationCalculation).Subscribe(value =>
@@ -176,18 +176,18 @@ namespace ZALLATRA.UI.ViewModels
 
 			this.WhenAnyValue(x => x.CeilingHeight).Subscribe(value =>
 			{
-				var ch = value.FirstDouble(0);
-				var chInternal = UnitConverter.ConvertToInternalUnits(ch, lengthDisplayUnit);
-				CeilingHeight = ch.ToStringInvariant();
-				_context.Logic.UpdateCeilingHeight(chInternal);
+				var ceilingHeight = value.FirstDouble(0);
+				var internalCeilingHeight = UnitConverter.ConvertToInternalUnits(ceilingHeight, lengthDisplayUnit);
+				CeilingHeight = ceilingHeight.ToStringInvariant();
+				_context.Logic.UpdateCeilingHeight(internalCeilingHeight);
 			});
 
 			this.WhenAnyValue(x => x.Interval).Subscribe(value =>
 			{
-				var i = value.FirstDouble(0);
-				var iInternal = UnitConverter.ConvertToInternalUnits(i, lengthDisplayUnit);
-				Interval = i.ToStringInvariant();
-				_context.Logic.UpdateInterval(iInternal);
+				var interval = value.FirstDouble(0);
+				var internalInterval = UnitConverter.ConvertToInternalUnits(interval, lengthDisplayUnit);
+				Interval = interval.ToStringInvariant();
+				_context.Logic.UpdateInterval(internalInterval);
 			});
 
 			this.WhenAnyValue(x => x.MoveToHost).Subscribe(value => _context.Logic.UpdateMoveToHost(value));
@@ -200,9 +200,9 @@ namespace ZALLATRA.UI.ViewModels
 			new Command(() =>
 			{
 				_context.Logic.Revit.CancelCurrentCommand();
-				var w = new LoadFamiliesWindows(_context, SelectedMountingMode, SelectedFamily?.Name, UpdateLoadedFamilies);
-				SetOwner?.Invoke(w);
-				w.Show();
+				var window = new LoadFamiliesWindow(_context, SelectedMountingMode, SelectedFamily?.Name, UpdateLoadedFamilies);
+				SetOwner?.Invoke(window);
+				window.Show();
 			});
 
 		public Command Create =>
@@ -231,19 +231,19 @@ namespace ZALLATRA.UI.ViewModels
 					{
 						if (selectedFamilyName is not null)
 						{
-							if (selectedFamilyName.Contains("Ceiling-Floor") || selectedFamilyName.Contains("Потолок-Пол"))
+							if (selectedFamilyName.Contains(AppConstants.CeilingFloorEn) || selectedFamilyName.Contains(AppConstants.CeilingFloorRu))
 								SelectedMountingMode = MountingMode.CeilingFloor;
 
-							else if (selectedFamilyName.Contains("Ceiling") || selectedFamilyName.Contains("Потолок"))
+							else if (selectedFamilyName.Contains(AppConstants.CeilingEn) || selectedFamilyName.Contains(AppConstants.CeilingRu))
 								SelectedMountingMode = MountingMode.Ceiling;
 
-							else if (selectedFamilyName.Contains("Floor") || selectedFamilyName.Contains("Пол"))
+							else if (selectedFamilyName.Contains(AppConstants.FloorEn) || selectedFamilyName.Contains(AppConstants.FloorRu))
 								SelectedMountingMode = MountingMode.Floor;
 
-							else if (selectedFamilyName.Contains("Wall-Flatwise") || selectedFamilyName.Contains("Стена-Плашмя"))
+							else if (selectedFamilyName.Contains(AppConstants.WallFlatwiseEn) || selectedFamilyName.Contains(AppConstants.WallFlatwiseRu))
 								SelectedMountingMode = MountingMode.WallFlatwise;
 
-							else if (selectedFamilyName.Contains("Wall") || selectedFamilyName.Contains("Стена"))
+							else if (selectedFamilyName.Contains(AppConstants.WallEn) || selectedFamilyName.Contains(AppConstants.WallRu))
 								SelectedMountingMode = MountingMode.Wall;
 						}
 					}
@@ -262,8 +262,8 @@ namespace ZALLATRA.UI.ViewModels
 			}
 		}
 
-		private void UpdateSetConsolesDescription(bool isSetConsoles) =>
-			SetLevelsDescription = isSetConsoles
+		private void UpdateSetLevelsDescription(bool isAutoSetLevels) =>
+			SetLevelsDescription = isAutoSetLevels
 				? UILocalization.Label_LevelsSetAuto
 				: UILocalization.Label_LevelsSetManual;
 	}

@@ -10,12 +10,12 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
     {
         public static DataGridGroupIndentConverter Instance { get; } = new();
 
-        public object Convert(object[] value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            object workset = value?.ElementAtOrDefault(0);
-            object itemIsGrouped = value?.ElementAtOrDefault(1);
+            object groupItem = values?.ElementAtOrDefault(0);
+            object itemIsGrouped = values?.ElementAtOrDefault(1);
 
-            return workset is CollectionViewGroup group && group.Name is ProductType && itemIsGrouped is bool isGrouped && isGrouped
+            return groupItem is CollectionViewGroup group && group.Name is ProductType && itemIsGrouped is bool isGrouped && isGrouped
                 ? new Thickness(20, 0, 0, 0)
                 : new Thickness(0);
         }

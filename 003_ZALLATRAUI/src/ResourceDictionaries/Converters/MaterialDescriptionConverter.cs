@@ -11,8 +11,8 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
         public object Convert(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
-            return value is string workset6CommandValue
-                ? workset6CommandValue switch
+            return value is string materialCode
+                ? materialCode switch
                 {
                     "L" => ProjectLocalization.Data_Material_L_Description,
                     "M" => ProjectLocalization.Data_Material_M_Description,

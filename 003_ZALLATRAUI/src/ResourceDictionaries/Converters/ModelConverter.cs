@@ -15,8 +15,8 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
         {
             switch (value)
             {
-                case string workset6CommandValue:
-                    return workset6CommandValue switch
+                case string materialCode:
+                    return materialCode switch
                     {
                         "L" => ProjectLocalization.Data_Material_L,
                         "M" => ProjectLocalization.Data_Material_M,

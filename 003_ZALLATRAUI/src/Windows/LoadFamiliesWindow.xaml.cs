@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.Design;
@@ -9,17 +8,17 @@ using ZALLATRA.UI.ViewModels;
 
 namespace ZALLATRA.UI.Windows
 {
-    public partial class LoadFamiliesWindows
+    public partial class LoadFamiliesWindow
     {
         private readonly Action<MountingMode, string> _callback;
 
         public LoadFamiliesViewModel ViewModel { get; }
         
-        public LoadFamiliesWindows() : this(DesignContext.CreateCableTrays())
+        public LoadFamiliesWindow() : this(DesignContext.CreateCableTrays())
         {
         }
 
-        public LoadFamiliesWindows(Context context, MountingMode mountingMode = MountingMode.All, string selectedFamilyName = null, Action<MountingMode, string> callback = null)
+        public LoadFamiliesWindow(Context context, MountingMode mountingMode = MountingMode.All, string selectedFamilyName = null, Action<MountingMode, string> callback = null)
         {
             _callback = callback;
             InitializeComponent();
