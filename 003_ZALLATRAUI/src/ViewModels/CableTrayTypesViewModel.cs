@@ -1,5 +1,3 @@
-#region
-
 using System;
 using System.Linq;
 using ZALLATRA.Logic.Model;
@@ -8,8 +6,6 @@ using ZALLATRA.UI.MVVM;
 using ZALLATRA.UI.Windows;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-
-#endregion
 
 namespace ZALLATRA.UI.ViewModels
 {

@@ -26,56 +26,54 @@ public class CreateCableTrayViewModel : ViewModel
     public CreateCableTrayViewModel(Context context)
     {
         CableTrayTypes = [];
-        {
-            _context = context;
+        _context = context;
 
-            //загрузка типов и типоразмеров лотка из документа
-            UpdateCableTrayTypes();
+        //загрузка типов и типоразмеров лотка из документа
+        UpdateCableTrayTypes();
 
-            var lengthDisplayUnit = _context.Settings.LengthDisplayUnit;
-            Offset = UnitConverter
-                .ConvertFromInternalUnits(_context.Settings.Offset, lengthDisplayUnit)
-                .ToStringInvariant();
-            LengthUnit = DisplayUnitUtils.GetDisplayUnit(lengthDisplayUnit);
+        var lengthDisplayUnit = _context.Settings.LengthDisplayUnit;
+        Offset = UnitConverter
+            .ConvertFromInternalUnits(_context.Settings.Offset, lengthDisplayUnit)
+            .ToStringInvariant();
+        LengthUnit = DisplayUnitUtils.GetDisplayUnit(lengthDisplayUnit);
 
-            //обновление типоразмеров при выборе типа лотка
-            this.WhenAnyValue(x => x.SelectedCableTrayType)
-                .Subscribe((cableTrayType) =>
-                {
-                    //обновление выбранного типа кабельного лотка
-                    if (cableTrayType == null) return;
-                    _context.Logic.UpdateCableTrayType(cableTrayType);
+        //обновление типоразмеров при выборе типа лотка
+        this.WhenAnyValue(x => x.SelectedCableTrayType)
+            .Subscribe((cableTrayType) =>
+            {
+                //обновление выбранного типа кабельного лотка
+                if (cableTrayType == null) return;
+                _context.Logic.UpdateCableTrayType(cableTrayType);
 
-                    CableTraySizes = cableTrayType.ProductCableTrayType
-                        ?.CableTrays.Where(c => c.Length == cableTrayType.Length)
-                        .Select(c => new CableTraySize(c.Height, c.Width)).Distinct().ToArray();
-                });
+                CableTraySizes = cableTrayType.ProductCableTrayType
+                    ?.CableTrays.Where(c => c.Length == cableTrayType.Length)
+                    .Select(c => new CableTraySize(c.Height, c.Width)).Distinct().ToArray();
+            });
 
-            //обновление выбранного типоразмера кабельного лотка
-            this.WhenAnyValue(x => x.CableTraySizes)
-                .Subscribe(cableTraySizes =>
-                {
-                    if (SelectedCableTraySize == null || cableTraySizes?.Contains(SelectedCableTraySize) == false)
-                        SelectedCableTraySize = cableTraySizes?.FirstOrDefault();
-                });
+        //обновление выбранного типоразмера кабельного лотка
+        this.WhenAnyValue(x => x.CableTraySizes)
+            .Subscribe(cableTraySizes =>
+            {
+                if (SelectedCableTraySize == null || cableTraySizes?.Contains(SelectedCableTraySize) == false)
+                    SelectedCableTraySize = cableTraySizes?.FirstOrDefault();
+            });
 
-            this.WhenAnyValue(x => x.SelectedCableTraySize)
-                .Subscribe((cableTraySize) =>
-                {
-                    if (cableTraySize == null) return;
-                    _context.Logic.UpdateSelectedCableTraySize(cableTraySize);
-                });
+        this.WhenAnyValue(x => x.SelectedCableTraySize)
+            .Subscribe((cableTraySize) =>
+            {
+                if (cableTraySize == null) return;
+                _context.Logic.UpdateSelectedCableTraySize(cableTraySize);
+            });
 
-            //обновление смещения
-            this.WhenAnyValue(x => x.Offset)
-                .Subscribe(value =>
-                {
-                    var doubleValue = value.FirstDouble(0);
-                    var internalValue = UnitConverter.ConvertToInternalUnits(doubleValue, lengthDisplayUnit);
-                    Offset = doubleValue.ToStringInvariant();
-                    _context.Logic.UpdateOffset(internalValue);
-                });
-        }
+        //обновление смещения
+        this.WhenAnyValue(x => x.Offset)
+            .Subscribe(value =>
+            {
+                var doubleValue = value.FirstDouble(0);
+                var internalValue = UnitConverter.ConvertToInternalUnits(doubleValue, lengthDisplayUnit);
+                Offset = doubleValue.ToStringInvariant();
+                _context.Logic.UpdateOffset(internalValue);
+            });
     }
 
 

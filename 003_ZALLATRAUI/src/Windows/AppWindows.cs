@@ -25,7 +25,7 @@ namespace ZALLATRA.UI.Windows
                         createCableTrayWindow.Left = mountingSystemWindow.Left;
 
                         double freeSpace = mountingSystemWindow.Top - screen.Bounds.Y;
-                        if (freeSpace > createCableTrayWindow.Height && freeSpace > 200)
+                        if (freeSpace > createCableTrayWindow.Height && freeSpace > DefaultTopMargin)
                         {
                             createCableTrayWindow.Top =
                                 mountingSystemWindow.Top - createCableTrayWindow.Height;

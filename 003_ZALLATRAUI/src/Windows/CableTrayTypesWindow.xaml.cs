@@ -7,7 +7,6 @@ using ZALLATRA.Logic.Model.RevitProxy;
 using ZALLATRA.UI.MVVM;
 using ZALLATRA.UI.Utils;
 using ZALLATRA.UI.ViewModels;
-using ListBox = System.Windows.Controls.ListBox;
 
 namespace ZALLATRA.UI.Windows
 {
@@ -53,7 +52,7 @@ namespace ZALLATRA.UI.Windows
 
         private void UIElement_OnPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.ClickCount == 2 && sender is FrameworkElement { DataContext: CableTrayTypeProxy type })
+            if (e.ClickCount == 2 && sender is FrameworkElement { DataContext: CableTrayTypeProxy })
             {
                 OkCommand?.Execute(null);
             }

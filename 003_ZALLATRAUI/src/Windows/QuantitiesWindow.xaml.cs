@@ -1,4 +1,3 @@
-using System.Windows;
 using ZALLATRA.Logic.Model;
 using ZALLATRA.Logic.Model.Design;
 using ZALLATRA.UI.MVVM;
@@ -9,7 +8,6 @@ namespace ZALLATRA.UI.Windows
 {
     public partial class QuantitiesWindow
     {
-        
         public QuantitiesWindow() : this(DesignContext.CreateQuantities())
         {
         }

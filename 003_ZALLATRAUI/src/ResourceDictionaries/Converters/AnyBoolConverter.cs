@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Windows;
 using System.Windows.Data;
 
 namespace ZALLATRA.UI.ResourceDictionaries.Converters

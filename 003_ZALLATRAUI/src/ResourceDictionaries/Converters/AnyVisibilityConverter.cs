@@ -15,7 +15,7 @@ namespace ZALLATRA.UI.ResourceDictionaries.Converters
 
         public Visibility TrueVisibility { get; set; }
 
-        public Visibility FalseVisibility { get; set; } = System.Windows.Visibility.Collapsed;
+        public Visibility FalseVisibility { get; set; } = Visibility.Collapsed;
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
