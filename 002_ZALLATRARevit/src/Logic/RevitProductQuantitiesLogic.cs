@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using ZALLATRA.Logic.Application;
 using ZALLATRA.Logic.Model;
@@ -17,7 +18,7 @@ namespace ZALLATRA.Revit.Logic
 	public class RevitProductQuantitiesLogic
 	{
 		private readonly RevitContext _revitContext;
-		private Autodesk.Revit.DB.Level[] _levels = Array.Empty<Autodesk.Revit.DB.Level>();
+		private Level[] _levels = Array.Empty<Level>();
 		public RevitProductQuantitiesLogic(RevitContext revitContext)
 		{
 			_revitContext = revitContext;
@@ -30,8 +31,8 @@ namespace ZALLATRA.Revit.Logic
 				// this array. Only building storeys are kept, sorted by rising elevation so that
 				// LastOrDefault finds the highest storey at or below a point.
 				_levels = _revitContext.Document
-				 .GetElementsOfClass<Autodesk.Revit.DB.Level>()
-				 .Where(x => (x.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.LEVEL_IS_BUILDING_STORY)?.AsInteger() ?? 0) == 1)
+				 .GetElementsOfClass<Level>()
+				 .Where(x => (x.get_Parameter(BuiltInParameter.LEVEL_IS_BUILDING_STORY)?.AsInteger() ?? 0) == 1)
 				 .OrderBy(x=>x.Elevation)
 				 .ToArray();
 
@@ -43,8 +44,8 @@ namespace ZALLATRA.Revit.Logic
 					.SelectMany(ProductQuantities);
 
 				IEnumerable<ProductQuantity> familyInstances = _revitContext.Document
-				 .GetElementsOfClass<Autodesk.Revit.DB.FamilyInstance>()
-				 .Where(x => (x.Symbol.FamilyName.StartsWith("ZALLATRA") || x.Symbol.FamilyName.StartsWith("ЭСКМ")) && HasPartNr((Autodesk.Revit.DB.Element)x))
+				 .GetElementsOfClass<FamilyInstance>()
+				 .Where(x => (x.Symbol.FamilyName.StartsWith("ZALLATRA") || x.Symbol.FamilyName.StartsWith("ЭСКМ")) && HasPartNr(x))
 				 .GroupBy(x => x.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr)?.AsString())
 				 .Where(x => !string.IsNullOrWhiteSpace(x.Key))
 				 .SelectMany(ProductQuantities);
@@ -58,18 +59,17 @@ namespace ZALLATRA.Revit.Logic
 			CableTray cableTray = group.First();
 			var cableTrayLevel = group.Select(x =>
 			{
-				CableTray item = x;
 				LevelProxy level = GetLevel(x);
 				// A tray without a curve location counts as 0 m. Feet are converted to millimetres,
 				// rounded, then taken as metres (the unit of ADSK_Units and of the piece length
 				// below), so 10 ft gives 3.048.
-				double length = ((x.Location as Autodesk.Revit.DB.LocationCurve)
+				double length = ((x.Location as LocationCurve)
 					?.Curve.Length ?? 0)
 					.Convert(Converting.FeetToMillimetres)
 					.RoundTo(1) / 1000;
 				return new
 				{
-					CableTray = item,
+					CableTray = x,
 					Level = level,
 					Length = length
 				};
@@ -79,15 +79,14 @@ namespace ZALLATRA.Revit.Logic
 			// the Equals filter below.
 			IEnumerable<LevelProxy> levels = cableTrayLevel.Select(x => x.Level).Distinct();
 
-			string? typeSize = cableTray.GetCableTrayType().get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_DESCRIPTION)?.AsString();
+			string? typeSize = cableTray.GetCableTrayType().get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION)?.AsString();
 			// Reads the second-to-last space-separated word of the type description (the piece
 			// length before its unit) and divides it by 1000, so "…, 3000 мм" gives 3. A type with
 			// no description gives 1.
-			double defaultQuantity = (typeSize != null ? Enumerable.Reverse(typeSize.Split(' ')).ElementAtOrDefault(1).FirstDouble(1000) / 1000 : 1);
+			double defaultQuantity = typeSize != null ? Enumerable.Reverse(typeSize.Split(' ')).ElementAtOrDefault(1).FirstDouble(1000) / 1000 : 1;
 
 			return levels.Select(level =>
 			{
-				ProductType productType = ProductType.CableTray;
 				// Description, unit, type and weight come only from the group's first element.
 				// Other elements with the same part number are not consulted.
 				ProductItem productItem = new ProductItem
@@ -100,21 +99,20 @@ namespace ZALLATRA.Revit.Logic
 					Weight = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_Weight)?.AsDouble() ?? 0
 				};
 
-				return new ProductQuantity(productType, productItem, defaultQuantity, level.Id, cableTrayLevel.Where(x => Equals(x.Level, level)).Select(x => x.Length).ToArray());
+				return new ProductQuantity(ProductType.CableTray, productItem, defaultQuantity, level.Id, cableTrayLevel.Where(x => Equals(x.Level, level)).Select(x => x.Length).ToArray());
 			});
 		}
 
-		private IEnumerable<ProductQuantity> ProductQuantities(IGrouping<string, Autodesk.Revit.DB.FamilyInstance> group)
+		private IEnumerable<ProductQuantity> ProductQuantities(IGrouping<string, FamilyInstance> group)
 		{
 			string partNr = group.Key!;
-			Autodesk.Revit.DB.FamilyInstance familyInstance = group.First();
+			FamilyInstance familyInstance = group.First();
 			ProductType productType = GetProductType(familyInstance);
 			// An element without ADSK_Count counts as one piece.
 			var familyInstanceLevel = group.Select(x => new { FamilyInstance = x, Level = GetLevel(x), Count = x.get_Parameter(AppConstants.SharedParameters.ADSK_Count)?.AsDouble() ?? 1 })
 				.ToArray();
 			return familyInstanceLevel.Select(x => x.Level).Distinct().Select(level =>
 			{
-				ProductType productType1 = productType;
 				ProductItem productItem = new ProductItem
 				{
 					Description = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Description)?.AsString(),
@@ -125,7 +123,7 @@ namespace ZALLATRA.Revit.Logic
 					Weight = familyInstance.get_Parameter(AppConstants.SharedParameters.ADSK_Weight)?.AsDouble() ?? 0
 				};
 
-				return new ProductQuantity(productType1, productItem, 1, level.Id, familyInstanceLevel.Where(x => Equals(x.Level, level)).Select(x => x.Count).ToArray());
+				return new ProductQuantity(productType, productItem, 1, level.Id, familyInstanceLevel.Where(x => Equals(x.Level, level)).Select(x => x.Count).ToArray());
 			});
 		}
 
@@ -133,47 +131,47 @@ namespace ZALLATRA.Revit.Logic
 		/// CableTray is an MEPCurve, so trays resolve here, falling back to ReferenceLevel rather
 		/// than an elevation search.
 		/// </summary>
-		private LevelProxy GetLevel(Autodesk.Revit.DB.MEPCurve cableTray)
+		private LevelProxy GetLevel(MEPCurve cableTray)
 		{
-			Autodesk.Revit.DB.Level? l = GetLevelById(cableTray) ?? cableTray.ReferenceLevel;
-			if(l == null)
+			Level? level = GetLevelById(cableTray) ?? cableTray.ReferenceLevel;
+			if(level == null)
 			{
 				return new();
 			}
 			else
 			{
-				return new LevelProxy(l.Id.GetValue(), l.Name, UnitConverter.MillimetersFromInternal(l.Elevation));
+				return new LevelProxy(level.Id.GetValue(), level.Name, UnitConverter.MillimetersFromInternal(level.Elevation));
 			}
 		}
-		private LevelProxy GetLevel(Autodesk.Revit.DB.Element element)
+		private LevelProxy GetLevel(Element element)
 		{
 			// With no LevelId, the element goes on the highest storey whose elevation is at or
 			// below its location point, or the start of its curve, with a 1e-6 ft tolerance. An
 			// element below every storey gets an empty LevelProxy.
-			Autodesk.Revit.DB.Level? l = GetLevelById(element) ?? (element.Location switch
+			Level? level = GetLevelById(element) ?? (element.Location switch
 			{
-				Autodesk.Revit.DB.LocationPoint locationPoint => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationPoint.Point.Z),
-				Autodesk.Revit.DB.LocationCurve locationCurve => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationCurve.Curve.GetEndPoint(0).Z),
+				LocationPoint locationPoint => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationPoint.Point.Z),
+				LocationCurve locationCurve => _levels.LastOrDefault(x => x.Elevation - 1e-6 <= locationCurve.Curve.GetEndPoint(0).Z),
 				_ => null
 			});
-			return l != null
-				? new LevelProxy(l.Id.GetValue(), l.Name, UnitConverter.MillimetersFromInternal(l.Elevation))
+			return level != null
+				? new LevelProxy(level.Id.GetValue(), level.Name, UnitConverter.MillimetersFromInternal(level.Elevation))
 				: new();
 		}
-		private Autodesk.Revit.DB.Level? GetLevelById(Autodesk.Revit.DB.Element cableTray)
+		private Level? GetLevelById(Element element)
 		{
 			// If LevelId resolves to no Level, null is returned, so the caller's fallback runs.
-			return cableTray.LevelId != null
-				? _revitContext.Document.GetElementAs<Autodesk.Revit.DB.Level>(cableTray.LevelId) ?? default
+			return element.LevelId != null
+				? _revitContext.Document.GetElementAs<Level>(element.LevelId)
 				: default;
 
 		}
-		private static ProductType GetProductType(Autodesk.Revit.DB.FamilyInstance familyInstance)
+		private static ProductType GetProductType(FamilyInstance familyInstance)
 		{
 			// Cable tray fittings (elbows, tees, crosses, transitions, unions) map to Fitting; the
 			// mounts are multi-port, and a family missing the part-type parameter falls into the
 			// default arm.
-			return (PartTypeProxy)(familyInstance.Symbol.Family.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_CONTENT_PART_TYPE)?.AsInteger() ?? 42) switch
+			return (PartTypeProxy)(familyInstance.Symbol.Family.get_Parameter(BuiltInParameter.FAMILY_CONTENT_PART_TYPE)?.AsInteger() ?? (int)PartTypeProxy.ChannelCableTrayMultiPort) switch
 			{
 				>= PartTypeProxy.ChannelCableTrayElbow and <= PartTypeProxy.LadderCableTrayUnion and not PartTypeProxy.ChannelCableTrayMultiPort => ProductType.Fitting,
 				_ => ProductType.Mounting
@@ -181,12 +179,12 @@ namespace ZALLATRA.Revit.Logic
 		}
 		internal static bool HasPartNr(CableTray cableTray)
 		{
-			Autodesk.Revit.DB.Parameter? parameter = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
+			Parameter? parameter = cableTray.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
 			return parameter != null && parameter.HasValue && !string.IsNullOrWhiteSpace(parameter.AsString());
 		}
-		internal static bool HasPartNr(Autodesk.Revit.DB.Element element)
+		internal static bool HasPartNr(Element element)
 		{
-			Autodesk.Revit.DB.Parameter? parameter = element.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
+			Parameter? parameter = element.get_Parameter(AppConstants.SharedParameters.ADSK_PartNr);
 			return parameter != null && parameter.HasValue && !string.IsNullOrWhiteSpace(parameter.AsString());
 		}
 	}
