@@ -1,5 +1,7 @@
 using Autodesk.Revit.DB;
+using ZALLATRA.Logic.Application;
 using ZALLATRA.Logic.Model.RevitProxy;
+using ZALLATRA.Logic.Resources;
 using ZALLATRA.Logic.Utils;
 using ZALLATRA.Revit.Async;
 using ZALLATRA.Revit.Documents;
@@ -17,7 +19,7 @@ namespace ZALLATRA.Revit.Logic
     public class RevitQuantitiesLogic
     {
         private readonly RevitContext _revitContext;
-        private readonly string _defaultName = $"ZALLATRA_{ZALLATRA.Logic.Resources.ProjectLocalization.Quantities}";
+        private readonly string _defaultName = $"ZALLATRA_{ProjectLocalization.Quantities}";
 
         public RevitQuantitiesLogic(RevitContext revitContext)
         {
@@ -44,7 +46,7 @@ namespace ZALLATRA.Revit.Logic
 
                 // Throws KeyNotFoundException when the document has no shared parameter with this
                 // GUID.
-                ScheduleField FS(ViewSchedule viewSchedule, Guid guid)
+                ScheduleField AddSharedParameterField(ViewSchedule viewSchedule, Guid guid)
                 {
                     fieldIndex++;
 
@@ -56,16 +58,16 @@ namespace ZALLATRA.Revit.Logic
 
                     // Description is added before Type, so the final sort order is Type first,
                     // then Description.
-                    if (guid == ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Description)
+                    if (guid == AppConstants.SharedParameters.ADSK_Description)
                         sortGroupFields.Add(new ScheduleSortGroupField(scheduleField.FieldId, ScheduleSortOrder.Ascending));
-                    else if (guid == ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Type)
+                    else if (guid == AppConstants.SharedParameters.ADSK_Type)
                         sortGroupFields.Insert(0, new ScheduleSortGroupField(scheduleField.FieldId, ScheduleSortOrder.Ascending));
 
                     return scheduleField;
                 }
 
                 // Returns null when the built-in parameter gives an invalid id.
-                static ScheduleField FB(ViewSchedule viewSchedule, BuiltInParameter builtInParameter, bool isInstance)
+                static ScheduleField AddBuiltInParameterField(ViewSchedule viewSchedule, BuiltInParameter builtInParameter, bool isInstance)
                 {
                     var elementId = new ElementId(builtInParameter);
 
@@ -88,17 +90,17 @@ namespace ZALLATRA.Revit.Logic
                     viewSchedule.Name = name;
 
                     // Fields are added in this order, which is also the column order.
-                    var ADSK_Group = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Group);
-                    var ADSK_Floor = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Floor);
-                    var ADSK_Position = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Position);
-                    var ADSK_Description = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Description);
-                    var ADSK_Type = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Type);
-                    var ADSK_PartNr = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_PartNr);
-                    var ADSK_Manufacturer = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Manufacturer);
-                    var ADSK_Units = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Units);
-                    var ADSK_Count = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Count);
-                    var ADSK_Weight = FS(viewSchedule, ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Weight);
-                    var ADSK_Comments = FB(viewSchedule, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, true);
+                    var ADSK_Group = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Group);
+                    var ADSK_Floor = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Floor);
+                    var ADSK_Position = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Position);
+                    var ADSK_Description = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Description);
+                    var ADSK_Type = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Type);
+                    var ADSK_PartNr = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_PartNr);
+                    var ADSK_Manufacturer = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Manufacturer);
+                    var ADSK_Units = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Units);
+                    var ADSK_Count = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Count);
+                    var ADSK_Weight = AddSharedParameterField(viewSchedule, AppConstants.SharedParameters.ADSK_Weight);
+                    var ADSK_Comments = AddBuiltInParameterField(viewSchedule, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, true);
 
                     ADSK_Position.ColumnHeading = "Поз.";
                     ADSK_Description.ColumnHeading = "Наименование и техническая характеристика";
@@ -138,33 +140,33 @@ namespace ZALLATRA.Revit.Logic
                     // Only rows whose supplier contains the manufacturer the add-in writes are kept.
                     var filters = new List<ScheduleFilter>()
                     {
-                        new ScheduleFilter(ADSK_Manufacturer.FieldId, ScheduleFilterType.Contains, ZALLATRA.Logic.Resources.ProjectLocalization.Manufacturer)
+                        new ScheduleFilter(ADSK_Manufacturer.FieldId, ScheduleFilterType.Contains, ProjectLocalization.Manufacturer)
                     };
 
                     // At most one non-empty filter is added: on the first of Description, Type,
                     // PartNr, Units that is not type-bound. If all four are type-bound, only the
                     // supplier filter applies. "Greater than empty" drops rows where the value is
                     // blank.
-                    if (!typeSharedParameters.Contains(ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Description))
+                    if (!typeSharedParameters.Contains(AppConstants.SharedParameters.ADSK_Description))
                     {
                         filters.Add(new ScheduleFilter(ADSK_Description.FieldId, ScheduleFilterType.GreaterThan, string.Empty));
                     }
-                    else if (!typeSharedParameters.Contains(ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Type))
+                    else if (!typeSharedParameters.Contains(AppConstants.SharedParameters.ADSK_Type))
                     {
                         filters.Add(new ScheduleFilter(ADSK_Type.FieldId, ScheduleFilterType.GreaterThan, string.Empty));
                     }
-                    else if (!typeSharedParameters.Contains(ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_PartNr))
+                    else if (!typeSharedParameters.Contains(AppConstants.SharedParameters.ADSK_PartNr))
                     {
                         filters.Add(new ScheduleFilter(ADSK_PartNr.FieldId, ScheduleFilterType.GreaterThan, string.Empty));
                     }
-                    else if (!typeSharedParameters.Contains(ZALLATRA.Logic.Application.AppConstants.SharedParameters.ADSK_Units))
+                    else if (!typeSharedParameters.Contains(AppConstants.SharedParameters.ADSK_Units))
                     {
                         filters.Add(new ScheduleFilter(ADSK_Units.FieldId, ScheduleFilterType.GreaterThan, string.Empty));
                     }
 
                     viewSchedule.Definition.SetFilters(filters);
-                    // The sort list is filled by FS, so it can only be set after every field has
-                    // been added.
+                    // The sort list is filled by AddSharedParameterField, so it can only be set after
+                    // every field has been added.
                     viewSchedule.Definition.SetSortGroupFields(sortGroupFields);
                     // With itemizing off, rows with equal values in all fields merge into one
                     // line.
@@ -181,15 +183,13 @@ namespace ZALLATRA.Revit.Logic
         public async Task<ScheduleProxy[]> GetQuantities() =>
             await RevitTask.RunAsync(() =>
             {
-                var result = _revitContext.Document.GetElementsOfClass<ViewSchedule>()
+                return _revitContext.Document.GetElementsOfClass<ViewSchedule>()
                    .Where(x => x.Name.StartsWith("ZALLATRA") || x.Name.StartsWith("ЭСКМ"))
-                   .OrderBy(x => x.Name, ZALLATRA.Logic.Utils.Comparers.NumbersString)
+                   .OrderBy(x => x.Name, Comparers.NumbersString)
                    .Select(x => new ScheduleProxy(RevitVersionResolver.GetValue(x.Id),
                        name: x.Name,
                        items: ScheduleUtils.GetScheduleItems(x, addHeads: true, isSingleFamily: false)))
                    .ToArray();
-
-                return result;
             });
     }
 }
