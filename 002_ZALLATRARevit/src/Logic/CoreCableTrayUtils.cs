@@ -95,23 +95,23 @@ namespace ZALLATRA.Revit.Logic
                 }
             }
 
-            var allCableTrayElements = new List<Element> { cableTray };
-            var connectorManager1Elements = new List<Element>();
+            var connector0Elements = new List<Element> { cableTray };
+            var connector1Elements = new List<Element>();
 
             var connectors = cableTray.ConnectorManager.GetConnectors();
             // Only connected ends are counted, so a tray with just one connected end always has it
             // at index 0.
             if (connectors.Length > 0)
             {
-                allCableTrayElements.AddRange(GetRefElements(connectors[0]));
+                connector0Elements.AddRange(GetRefElements(connectors[0]));
             }
 
             if (connectors.Length > 1)
             {
-                connectorManager1Elements.AddRange(GetRefElements(connectors[1]));
+                connector1Elements.AddRange(GetRefElements(connectors[1]));
             }
 
-            return allCableTrayElements.Inverse().Concat(connectorManager1Elements).ToList();
+            return connector0Elements.Inverse().Concat(connector1Elements).ToList();
         }
 
         public static CableTray GetCableTrayByPoint(
@@ -131,7 +131,7 @@ namespace ZALLATRA.Revit.Logic
             IReadOnlyCollection<CableTrayPoints> cableTrays,
             XYZ point)
         {
-            var point1cableTrays = cableTrays
+            var betweenCableTrays = cableTrays
                 .Where(cableTray =>
                 {
                     // Unbinding keeps the projection from being clamped to the segment. This means
@@ -143,12 +143,12 @@ namespace ZALLATRA.Revit.Logic
                 .Select(x => x.CableTray).ToArray();
             // End-proximity matches are used only when no tray passes the distance test. The
             // result may be an empty array.
-            if (point1cableTrays.Any())
+            if (betweenCableTrays.Any())
             {
-                return point1cableTrays;
+                return betweenCableTrays;
             }
 
-            var point2cableTrays = cableTrays
+            return cableTrays
                 .Where(cableTray =>
                 {
                     var line = cableTray.CableTray.GetLine();
@@ -156,7 +156,6 @@ namespace ZALLATRA.Revit.Logic
                     return IsPointNearbyCableTrayEndPoints(line.Project(point).XYZPoint, cableTray);
                 })
                 .Select(x => x.CableTray).ToArray();
-            return point2cableTrays;
         }
 
         private static bool IsPointBetweenCableTrayEndPoints(XYZ point, CableTrayPoints cableTray) =>
@@ -235,9 +234,9 @@ namespace ZALLATRA.Revit.Logic
                 ? new FamilyInstanceServiceData()
                 : serviceDataJson.FromJson<FamilyInstanceServiceData>();
 
-        internal static PartType GetPartType(this FamilyInstance nextFamilyInstance)
+        internal static PartType GetPartType(this FamilyInstance familyInstance)
         {
-            var partTypeParameter = nextFamilyInstance.Symbol.Family.get_Parameter(BuiltInParameter.FAMILY_CONTENT_PART_TYPE);
+            var partTypeParameter = familyInstance.Symbol.Family.get_Parameter(BuiltInParameter.FAMILY_CONTENT_PART_TYPE);
             // A family without the part-type parameter gets -1, which fails the CableTray and
             // Conduit checks in the run walk.
             return partTypeParameter == null ? (PartType)(-1) : (PartType)partTypeParameter.AsInteger();

@@ -64,7 +64,7 @@ public class RevitLogic : IRevitLogic
     /// </summary>
     public IRevitLogic Clone() => new RevitLogic(_serviceProvider, _appSettings, _revitContext);
 
-    public ZALLATRA.Logic.Model.Context Context { get; set; }
+    public Context Context { get; set; }
     
     public void CreateCableTrayType(CableTrayTypeProxy cableTrayTypeProxy)
     {
@@ -144,9 +144,9 @@ public class RevitLogic : IRevitLogic
     /// </summary>
     private CableTrayType GetCableTrayType(CableTrayTypeProxy cableTrayTypeProxy)
     {
-        var existCableTrayType = _revitContext.Document.GetElementsOfClass<CableTrayType>().FirstOrDefault(x => x.Name == cableTrayTypeProxy.Name);
+        var existingCableTrayType = _revitContext.Document.GetElementsOfClass<CableTrayType>().FirstOrDefault(x => x.Name == cableTrayTypeProxy.Name);
 
-        return existCableTrayType ?? _revitContext.Document.Transaction(_ => CreateCableTrayTypePrivate(cableTrayTypeProxy), TransactionNames.CreateCableTrayType);
+        return existingCableTrayType ?? _revitContext.Document.Transaction(_ => CreateCableTrayTypePrivate(cableTrayTypeProxy), TransactionNames.CreateCableTrayType);
     }
 
     public async Task LoadFittingFamilies(CableTrayTypeProxy cableTrayTypeProxy)
@@ -278,8 +278,8 @@ public class RevitLogic : IRevitLogic
             return -1;
         }
 
-        // Sizes are added to the document's size list before the parameters are set, as the
-        // summary above describes.
+        // Sizes are added to the document's size list before the parameters are set, as
+        // ValidateCableTraySizes' summary describes.
         ValidateCableTraySizes(height, width);
         
         tempCableTray.get_Parameter(BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM).Set(height); // Высота лотка.
@@ -303,10 +303,10 @@ public class RevitLogic : IRevitLogic
             return null;
         }
         
-        var levelActive = _revitContext.Document.GetElementAs<Level>(levelElementId);
+        var activeLevel = _revitContext.Document.GetElementAs<Level>(levelElementId);
         
         // The tray is placed at the origin, at the level elevation plus the offset.
-        var elevation = levelActive.Elevation + offsetFromLevel;
+        var elevation = activeLevel.Elevation + offsetFromLevel;
         var startPoint = new XYZ(0, 0, elevation);
         var endPoint = new XYZ(TempLength, 0, elevation); // Длина не менее одного миллиметра.
 
@@ -330,15 +330,15 @@ public class RevitLogic : IRevitLogic
 
     private void ValidateCableTraySizesRevit2017(IEnumerable<double> sizes)
     {
-        var traySystem = CableTraySizes.GetCableTraySizes(_revitContext.Document);
+        var cableTraySizes = CableTraySizes.GetCableTraySizes(_revitContext.Document);
 
         foreach (var size in sizes)
         {
             // Heights and widths share one list. A value already present is not added again, so
             // equal height and width are added once.
-            if (!traySystem.Contains(size))
+            if (!cableTraySizes.Contains(size))
             {
-                traySystem.AddSize(new MEPSize(size, 0.100, 0.100, true, true));
+                cableTraySizes.AddSize(new MEPSize(size, 0.100, 0.100, true, true));
             }
         }
     }
@@ -380,12 +380,7 @@ public class RevitLogic : IRevitLogic
         // dropped.
         Context.CableTrayTypes = _revitContext.Document.GetElementsOfClass<CableTrayType>().Where(x =>
             x.Name.StartsWith("ZALLATRA") || x.Name.StartsWith("ЭСКМ") && x.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL)?.AsString()?.Split('_').Length > 3)
-            .Select(x =>
-            {
-                var cableTrayType = Context.Logic.GetCableTrayType(RevitVersionResolver.GetValue(x.Id), x.Name, x.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL)?.AsString() ?? "");
-                
-                return cableTrayType;
-            })
+            .Select(x => Context.Logic.GetCableTrayType(RevitVersionResolver.GetValue(x.Id), x.Name, x.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL)?.AsString() ?? ""))
             .ToList();
         
         var defaultCableTrayId = RevitVersionResolver.GetValue(_revitContext.Document.GetDefaultElementTypeId(ElementTypeGroup.CableTrayType));
@@ -618,7 +613,7 @@ public class RevitLogic : IRevitLogic
         {
             // Elements are grouped by type so each type's model string is read and split once,
             // however many of its elements changed.
-            var dictionary = new Dictionary<ElementId, List<Element>>();
+            var elementsByTypeId = new Dictionary<ElementId, List<Element>>();
 
             foreach (var elementId in modifiedElementIds)
             {
@@ -636,21 +631,21 @@ public class RevitLogic : IRevitLogic
                     continue;
                 }
 
-                if (dictionary.TryGetValue(typeId, out var list))
+                if (elementsByTypeId.TryGetValue(typeId, out var elements))
                 {
-                    list.Add(element);
+                    elements.Add(element);
                 }
                 else
                 {
-                    dictionary.Add(typeId, new List<Element>(capacity: 1) { element });
+                    elementsByTypeId.Add(typeId, new List<Element>(capacity: 1) { element });
                 }
             }
 
-            foreach (var elementTypeId in dictionary.Keys)
+            foreach (var elementTypeId in elementsByTypeId.Keys)
             {
                 var elementType = document.GetElement(elementTypeId);
 
-                var list = dictionary[elementTypeId];
+                var elements = elementsByTypeId[elementTypeId];
 
                 var properties = elementType.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL)?.AsString()?.Split('_') ?? Array.Empty<string>();
 
@@ -667,35 +662,34 @@ public class RevitLogic : IRevitLogic
                 };
                 var code = properties.ElementAtOrDefault(1);
                 var material = properties.ElementAtOrDefault(2);
-                var hasParse16 = int.TryParse(properties.ElementAtOrDefault(3), out var parse16);
-                var secondaryParameter = hasParse16 ? parse16 : default;
+                int.TryParse(properties.ElementAtOrDefault(3), out var secondaryParameter);
 
-                foreach (var element in list)
+                foreach (var element in elements)
                 {
-                    var parameter = element.get_Parameter(BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM);
+                    var heightParameter = element.get_Parameter(BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM);
                     // Sizes are converted without rounding and then truncated to whole
                     // millimetres, so 49.9 mm becomes 49 for the product lookup and the
                     // description.
-                    var height = parameter is null ? default : UnitConverter.Convert(parameter.AsDouble(), Converting.Length_Internal_Millimeters, round: false);
-                    var height2 = (int)height;
+                    var height = heightParameter is null ? default : UnitConverter.Convert(heightParameter.AsDouble(), Converting.Length_Internal_Millimeters, round: false);
+                    var heightMillimeters = (int)height;
 
-                    var parameter2 = element.get_Parameter(BuiltInParameter.RBS_CABLETRAY_WIDTH_PARAM);
-                    var width = parameter2 is null ? default : UnitConverter.Convert(parameter2.AsDouble(), Converting.Length_Internal_Millimeters, round: false);
-                    var width2 = (int)width;
+                    var widthParameter = element.get_Parameter(BuiltInParameter.RBS_CABLETRAY_WIDTH_PARAM);
+                    var width = widthParameter is null ? default : UnitConverter.Convert(widthParameter.AsDouble(), Converting.Length_Internal_Millimeters, round: false);
+                    var widthMillimeters = (int)width;
 
-                    var productCableTray = products.GetProductCableTray(code, material, secondaryParameter, height2, width2);
+                    var productCableTray = products.GetProductCableTray(code, material, secondaryParameter, heightMillimeters, widthMillimeters);
 
                     // The description gets the "height × width" suffix only when both sizes are
                     // positive. Otherwise it is the type description alone.
-                    var productType = height2 > 0 && width2 > 0 ? $"{cableTrayCategory} {height2} × {width2}" : cableTrayCategory;
+                    var productType = heightMillimeters > 0 && widthMillimeters > 0 ? $"{cableTrayCategory} {heightMillimeters} × {widthMillimeters}" : cableTrayCategory;
                     // When no catalogue product matches, part number and type become "---" and
                     // weight becomes 0.
                     var partNr = !string.IsNullOrWhiteSpace(productCableTray?.Description) ? $"{firstLetterOfSeries}{productCableTray.Description}" : "---";
                     var type = productCableTray?.CableTrayType.Code ?? "---";
 
-                    var parameter3 = element.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
+                    var lengthParameter = element.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
                     // Count holds the tray length in metres, and units are set to metres to match.
-                    var count = parameter3 is null ? default : UnitConverter.Convert(parameter3.AsDouble(), Converting.Length_Internal_Meters, round: false);
+                    var count = lengthParameter is null ? default : UnitConverter.Convert(lengthParameter.AsDouble(), Converting.Length_Internal_Meters, round: false);
                     var weight = productCableTray?.Weight ?? default;
 
                     SetParameterValue(element, AppConstants.SharedParameters.ADSK_Description, productType);
@@ -764,14 +758,14 @@ public class RevitLogic : IRevitLogic
                 return;
             }
 
-            var offsetFromLevelParameter = cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM)?.AsDouble();
+            var offsetFromLevel = cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM)?.AsDouble();
 
-            if (offsetFromLevelParameter is null)
+            if (offsetFromLevel is null)
             {
                 return;
             }
 
-            cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM).Set(offsetFromLevelParameter.Value);
+            cableTray.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM).Set(offsetFromLevel.Value);
         }));
     }
 
@@ -811,7 +805,7 @@ public class RevitLogic : IRevitLogic
     /// Maps the Latin material code to the Cyrillic letter used in symbol names. Any other code
     /// gives "---".
     /// </summary>
-    internal static string GetSuffixFromMaterialCode(string defaultCode) => defaultCode switch
+    internal static string GetSuffixFromMaterialCode(string materialCode) => materialCode switch
     {
         "L" => "Л",
         "M" => "М",
