@@ -154,7 +154,7 @@ namespace ZALLATRA.Revit.AddIn
             // The image is stretched over the whole panel and anchored to the top-left corner.
             ribbonPanel.CustomPanelBackground = new ImageBrush
             {
-                ImageSource = ZALLATRA.Logic.Utils.BitmapUtils.ToBitmapImage(Resources.Ribbon.Logo_72x95),
+                ImageSource = BitmapUtils.ToBitmapImage(Resources.Ribbon.Logo_72x95),
                 AlignmentX = AlignmentX.Left,
                 AlignmentY = AlignmentY.Top,
                 Stretch = Stretch.Fill

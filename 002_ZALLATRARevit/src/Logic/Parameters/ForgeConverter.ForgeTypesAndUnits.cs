@@ -24,11 +24,11 @@ namespace ZALLATRA.Revit.Logic.Parameters
         if (_forgeTypes == null)
         {
           // Every key in this list must be distinct, or the first read throws. The
-          // default-constructed identifier maps to the zero value of ParameterTypeProxy, so such
-          // an identifier resolves to a code instead of being absent.
+          // default-constructed identifier maps to ParameterTypeProxy.Invalid, so such an
+          // identifier resolves to a code instead of being absent.
           _forgeTypes = new Dictionary<ForgeTypeId, ParameterTypeProxy>()
           {
-            { new ForgeTypeId(), 0},
+            { new ForgeTypeId(), ParameterTypeProxy.Invalid},
             { SpecTypeId.String.Text, ParameterTypeProxy.TEXT},
             { SpecTypeId.Int.Integer, ParameterTypeProxy.INTEGER},
             { SpecTypeId.Number, ParameterTypeProxy.NUMBER},

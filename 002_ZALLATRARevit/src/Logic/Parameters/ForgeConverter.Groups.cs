@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using ZALLATRA.Logic.Model.RevitProxy;
 
@@ -12,7 +13,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
         /// one-to-one. A proxy value with no entry here has no mapping, and the dictionary indexer
         /// throws KeyNotFoundException for it.
         /// </summary>
-        private static System.Collections.Generic.Dictionary<ParameterGroupProxy, ForgeTypeId> Groups
+        private static Dictionary<ParameterGroupProxy, ForgeTypeId> Groups
         {
             get
             {
@@ -23,7 +24,7 @@ namespace ZALLATRA.Revit.Logic.Parameters
                     // The table is assigned to the field before any entry is added. If one of the
                     // Add calls below throws, the field stays non-null, and later reads return the
                     // partly filled table without building it again.
-                    _groups = new System.Collections.Generic.Dictionary<ParameterGroupProxy, ForgeTypeId>();
+                    _groups = new Dictionary<ParameterGroupProxy, ForgeTypeId>();
 
                     // PG_INVALID has no group of its own and maps to General, the same identifier
                     // as PG_GENERAL below. A parameter carrying the invalid code is therefore

@@ -42,8 +42,7 @@ public partial class ForgeConverter
     private static Dictionary<ForgeTypeId, ParameterGroupProxy> _forgeGroups;
 
     /// <summary>
-    /// Unlike the other reverse maps, a miss here yields default(ParameterTypeProxy), not a named
-    /// Undefined or INVALID member.
+    /// Read through ForgeTypes. A miss yields ParameterTypeProxy.Invalid.
     /// </summary>
     private static Dictionary<ForgeTypeId, ParameterTypeProxy> _forgeTypes;
 
@@ -98,21 +97,21 @@ public partial class ForgeConverter
     ///     <paramref name="forgeTypeId" />, иначе получает значение <see cref="ParameterGroupProxy.INVALID" /> по умолчанию
     /// </returns>
     public static ParameterGroupProxy GetParameterGroup(ForgeTypeId forgeTypeId) =>
-        ForgeGroups.TryGetValue(forgeTypeId, out var displayUnit) ? displayUnit : ParameterGroupProxy.INVALID;
+        ForgeGroups.TryGetValue(forgeTypeId, out var parameterGroup) ? parameterGroup : ParameterGroupProxy.INVALID;
 
     /// <returns>
     ///     Возвращает значение <see cref="ParameterTypeProxy" />, соответствующее значению
-    ///     <paramref name="forgeTypeId" />, иначе получает значение <see cref="ParameterTypeProxy" /> по умолчанию
+    ///     <paramref name="forgeTypeId" />, иначе получает значение <see cref="ParameterTypeProxy.Invalid" /> по умолчанию
     /// </returns>
     public static ParameterTypeProxy GetParameterType(ForgeTypeId forgeTypeId) =>
-        ForgeTypes.TryGetValue(forgeTypeId, out var displayUnit) ? displayUnit : default;
+        ForgeTypes.TryGetValue(forgeTypeId, out var parameterType) ? parameterType : ParameterTypeProxy.Invalid;
 
     /// <returns>
     ///     Возвращает значение <see cref="UnitTypeProxy" />, соответствующее значению <paramref name="forgeTypeId" />, иначе
     ///     получает значение <see cref="UnitTypeProxy.Undefined" /> по умолчанию
     /// </returns>
     public static UnitTypeProxy GetUnitType(ForgeTypeId forgeTypeId) =>
-        ForgeUnits.TryGetValue(forgeTypeId, out var displayUnit) ? displayUnit : UnitTypeProxy.Undefined;
+        ForgeUnits.TryGetValue(forgeTypeId, out var unitType) ? unitType : UnitTypeProxy.Undefined;
 
     #endregion
 }

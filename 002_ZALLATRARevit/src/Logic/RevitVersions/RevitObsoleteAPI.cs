@@ -31,7 +31,7 @@ namespace ZALLATRA.Revit.Logic.RevitVersions
         {
             public static Autodesk.Revit.DB.ElementId NewElementId(long id)
             {
-                return new Autodesk.Revit.DB.ElementId((long)id);
+                return new Autodesk.Revit.DB.ElementId(id);
             }
 
             public static long GetValue(Autodesk.Revit.DB.ElementId elementId)
