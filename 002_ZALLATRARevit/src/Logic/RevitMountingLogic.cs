@@ -35,7 +35,7 @@ namespace ZALLATRA.Revit.Logic
         private Dictionary<ElementId, CableTray[]>? _allCableTrays;
         private Dictionary<ElementId, CableTray>? _selectedCableTrays;
         private FamilySymbol? _familySymbol;
-        private MountingMode _mountingType;
+        private MountingMode _mountingMode;
         private FloorProxy[]? _floors;
 
         private Document Document => _revitContext.Document;
@@ -54,7 +54,7 @@ namespace ZALLATRA.Revit.Logic
                 _appSettings.Load();
 
                 _familySymbol = GetFamilySymbol(familyName);
-                _mountingType = _appSettings.MountingMode;
+                _mountingMode = _appSettings.MountingMode;
                 // The ceiling floor cache is reset on each run, so floors added or changed since
                 // the last run are read again.
                 _floors = null;
@@ -348,8 +348,8 @@ namespace ZALLATRA.Revit.Logic
             // the list is empty and the level count comes from settings.
             var cableTrays = _appSettings.IsAutoSetLevels &&
                              _allCableTrays!.TryGetValue(cableTray.ReferenceLevel?.Id ?? ElementId.InvalidElementId!,
-                                 out var x)
-                ? x.Where(x => x.LevelOffset < cableTray.LevelOffset && x.IsInStack(cableTray))
+                                 out var levelCableTrays)
+                ? levelCableTrays.Where(x => x.LevelOffset < cableTray.LevelOffset && x.IsInStack(cableTray))
                     .Select(x => new CableTrayPoints(x))
                     .ToArray()
                 : Array.Empty<CableTrayPoints>();
@@ -447,8 +447,8 @@ namespace ZALLATRA.Revit.Logic
 
             // Получаем все кабельные лотки на том же уровне, находящиеся в стеке под лотками линии.
             var stackCableTrays = _appSettings.IsAutoSetLevels &&
-                                  _allCableTrays!.TryGetValue(referenceLevelId, out var x)
-                ? x.Where(x => x.LevelOffset < anyCableTray.LevelOffset &&
+                                  _allCableTrays!.TryGetValue(referenceLevelId, out var levelCableTrays)
+                ? levelCableTrays.Where(x => x.LevelOffset < anyCableTray.LevelOffset &&
                                cableTraysInLine.Any(l => l.Id != x.Id && l.IsInStack(x)))
                     .Select(x => new CableTrayPoints(x))
                     .ToArray()
@@ -571,7 +571,7 @@ namespace ZALLATRA.Revit.Logic
                         transform);
                 }
 
-                if (_mountingType == MountingMode.Ceiling && _appSettings.MoveToHost)
+                if (_mountingMode == MountingMode.Ceiling && _appSettings.MoveToHost)
                 {
                     MoveToCeiling(familyInstances, cableTraysInLine);
                 }
@@ -612,9 +612,6 @@ namespace ZALLATRA.Revit.Logic
                 {
                     return (point1, point2);
                 }
-
-                var point1Clone = point1.Add(XYZ.Zero);
-                var point2Clone = point2.Add(XYZ.Zero);
 
                 var cableTrayLine = Line.CreateUnbound(point1, point2 - point1);
                 var cableTrayLine0 = Line.CreateUnbound(point10, point20 - point10);
@@ -657,8 +654,8 @@ namespace ZALLATRA.Revit.Logic
                         // projects nearer to point1 than the opposite wall end does, point1 is
                         // used, otherwise point2.
                         return wallEstimatedDistance1 < wallEstimatedDistance
-                            ? point1Clone
-                            : point2Clone;
+                            ? point1
+                            : point2;
                     }
                 }
             }
@@ -737,15 +734,15 @@ namespace ZALLATRA.Revit.Logic
             var mountingPoint = mountingLocation.Point;
             var normal = cableTray.CurveNormal;
             var normalAngle1 = normal.AngleTo(XYZ.BasisZ);
-            var rotationAxis1 = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisY);
-            var rotationAxis3 = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisZ);
+            var rotationAxisY = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisY);
+            var rotationAxisZ = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisZ);
 
-            if (_mountingType == MountingMode.WallFlatwise)
+            if (_mountingMode == MountingMode.WallFlatwise)
             {
                 if (cableTray.InVerticalPlane())
                 {
                     // Обратный поворот вокруг оси Y.
-                    familyInstance.Location.Rotate(rotationAxis1, -normalAngle1);
+                    familyInstance.Location.Rotate(rotationAxisY, -normalAngle1);
 
                     // The angle about Z depends on which quadrant the normal lies in. The sign
                     // flips and the π shift below pick the turn for each quadrant, using Tolerance
@@ -766,31 +763,31 @@ namespace ZALLATRA.Revit.Logic
                         angleY -= Math.PI;
                     }
 
-                    familyInstance.Location.Rotate(rotationAxis3, angleY);
+                    familyInstance.Location.Rotate(rotationAxisZ, angleY);
 
-                    var rotationAxis4 = Line.CreateBound(mountingPoint, mountingPoint.Add(cableTray.CurveNormal));
+                    var normalAxis = Line.CreateBound(mountingPoint, mountingPoint.Add(cableTray.CurveNormal));
                     // Turning by 90° plus the slope of the tray direction stands the console
                     // across the tray.
                     var normalAngle2 = Math.PI / 2 + direction.AngleTo(XYZ.BasisZ);
                     // This is the Z component of direction × normal. Its sign decides which way to
                     // turn about the tray normal.
                     var signIndicator = direction.X * normal.Y - direction.Y * normal.X < -Tolerance ? -1 : 1;
-                    familyInstance.Location.Rotate(rotationAxis4, signIndicator * normalAngle2);
+                    familyInstance.Location.Rotate(normalAxis, signIndicator * normalAngle2);
                 }
                 else
                 {
-                    var rotationAxis2 = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisX);
+                    var rotationAxisX = Line.CreateBound(mountingPoint, mountingPoint + XYZ.BasisX);
                     var normalAngle2 = Math.PI / 2 - normal.AngleTo(XYZ.BasisZ);
-                    familyInstance.Location.Rotate(rotationAxis2, normalAngle2);
+                    familyInstance.Location.Rotate(rotationAxisX, normalAngle2);
                     var normalAngle3 = -direction.AngleOnPlaneTo(-XYZ.BasisY, XYZ.BasisZ);
-                    familyInstance.Location.Rotate(rotationAxis3, normalAngle3);
+                    familyInstance.Location.Rotate(rotationAxisZ, normalAngle3);
                 }
             }
             else
             {
                 // The tilt of the tray normal is undone about Y first. The later turns about Z and
                 // about the normal assume the support is already upright.
-                familyInstance.Location.Rotate(rotationAxis1, -normalAngle1);
+                familyInstance.Location.Rotate(rotationAxisY, -normalAngle1);
 
                 if (cableTray.InVerticalPlane())
                 {
@@ -800,7 +797,7 @@ namespace ZALLATRA.Revit.Logic
                         normalAngle2 *= -1;
                     }
 
-                    familyInstance.Location.Rotate(rotationAxis3, normalAngle2);
+                    familyInstance.Location.Rotate(rotationAxisZ, normalAngle2);
 
                     // Доворот.
                     if (Math.Abs(direction.Z - 1) < Tolerance)
@@ -810,16 +807,16 @@ namespace ZALLATRA.Revit.Logic
                     }
 
                     var signIndicator = direction.X * normal.Y - direction.Y * normal.X < -Tolerance ? -1 : 1;
-                    var rotationAxis5 = Line.CreateBound(mountingPoint, mountingPoint.Add(cableTray.CurveNormal));
+                    var normalAxis = Line.CreateBound(mountingPoint, mountingPoint.Add(cableTray.CurveNormal));
                     var normalAngle3 = direction.AngleTo(XYZ.BasisZ);
-                    familyInstance.Location.Rotate(rotationAxis5, signIndicator * normalAngle3);
+                    familyInstance.Location.Rotate(normalAxis, signIndicator * normalAngle3);
                 }
                 else
                 {
                     // A tray not in a vertical plane only needs turning in plan, by the angle
                     // between the tray direction and X.
                     var normalAngle2 = direction.AngleOnPlaneTo(XYZ.BasisX, XYZ.BasisZ);
-                    familyInstance.Location.Rotate(rotationAxis3, -normalAngle2);
+                    familyInstance.Location.Rotate(rotationAxisZ, -normalAngle2);
                 }
             }
         }
@@ -980,18 +977,18 @@ namespace ZALLATRA.Revit.Logic
                 return parameter;
             }
 
-            var parameter2 = familyInstance.LookupParameter("ZALLATRA_" + parameterName);
+            var prefixedParameter = familyInstance.LookupParameter("ZALLATRA_" + parameterName);
 
-            if (parameter2 != null)
+            if (prefixedParameter != null)
             {
-                return parameter2;
+                return prefixedParameter;
             }
 
-            var parameter3 = familyInstance.LookupParameter("1- " + parameterName);
+            var firstLevelParameter = familyInstance.LookupParameter("1- " + parameterName);
 
-            if (parameter3 != null)
+            if (firstLevelParameter != null)
             {
-                return parameter3;
+                return firstLevelParameter;
             }
 
             return null;
@@ -1024,16 +1021,16 @@ namespace ZALLATRA.Revit.Logic
                 }
 
                 var cableTrayPoint1 = cableTrayCurve.GetEndPoint(0);
-                var cableTrayLine = Line.CreateUnbound(wallPoint1, wallPoint2 - wallPoint1);
+                var wallAxisLine = Line.CreateUnbound(wallPoint1, wallPoint2 - wallPoint1);
                 // The tray's first end is moved to the wall's Z before projecting onto the wall
                 // axis. Projection.Distance is then the horizontal distance from that end to the
                 // wall centre line.
                 var cableTrayXyz = new XYZ(cableTrayPoint1.X, cableTrayPoint1.Y, wallPoint1.Z);
-                var projection = cableTrayLine.Project(cableTrayXyz);
+                var projection = wallAxisLine.Project(cableTrayXyz);
                 // This is the unit vector pointing from the tray toward the wall, in plan.
                 var wallIntersectionXyz = (projection.XYZPoint - cableTrayXyz).Normalize();
                 // Half the wall width is subtracted, so the distance is measured to the wall face.
-                var distance1 = projection.Distance - wall.Width / 2;
+                var distance = projection.Distance - wall.Width / 2;
 
                 // 3.1. Ищем минимальный /offset/, определяем /offset/.
                 var offset = familyInstances.Min(GetFamilyInstanceOffset);
@@ -1074,12 +1071,12 @@ namespace ZALLATRA.Revit.Logic
                     // Each stack line is measured from its own first end, because it may stand at
                     // a different distance from the wall than the main line.
                     var stackCableTrayPoint1 = stackCableTrayCurve.GetEndPoint(0);
-                    var stackCableTrayLine = Line.CreateUnbound(wallPoint1, wallPoint2 - wallPoint1);
+                    var stackWallAxisLine = Line.CreateUnbound(wallPoint1, wallPoint2 - wallPoint1);
                     var stackCableTrayXyz = new XYZ(stackCableTrayPoint1.X, stackCableTrayPoint1.Y, wallPoint1.Z);
-                    var stackCableTrayProjection = stackCableTrayLine.Project(stackCableTrayXyz);
+                    var stackCableTrayProjection = stackWallAxisLine.Project(stackCableTrayXyz);
                     var stackCableTrayWallIntersectionXyz = (stackCableTrayProjection.XYZPoint - stackCableTrayXyz)
                         .Normalize();
-                    var stackCableTrayDistance1 = stackCableTrayProjection.Distance - wall.Width / 2;
+                    var stackCableTrayDistance = stackCableTrayProjection.Distance - wall.Width / 2;
 
                     // Корректируем центр каждого лотка в зависимости от его ширины.
                     ElementTransformUtils.MoveElements(
@@ -1087,7 +1084,7 @@ namespace ZALLATRA.Revit.Logic
                         stackCableTraysInLine
                             .Select(x => x.Id)
                             .ToList(),
-                        stackCableTrayWallIntersectionXyz.Multiply(stackCableTrayDistance1 - offset +
+                        stackCableTrayWallIntersectionXyz.Multiply(stackCableTrayDistance - offset +
                                                                    (cableTray.Width - stackCableTray1.Width) / 2));
                 }
 
@@ -1097,7 +1094,7 @@ namespace ZALLATRA.Revit.Logic
                     cableTraysInLine
                         .Select(x => x.Id)
                         .ToList(),
-                    wallIntersectionXyz.Multiply(distance1 - offset));
+                    wallIntersectionXyz.Multiply(distance - offset));
 
                 // 6. Корректируем центр каждого крепления в зависимости от ширины лотка.
                 var familyInstance = familyInstances[0];
@@ -1115,7 +1112,7 @@ namespace ZALLATRA.Revit.Logic
                     // лотка" (the widest tray of the stack) shifts the support back by half the
                     // difference so it still lines up with the main tray's wall-side edge.
                     ElementTransformUtils.MoveElement(Document, instance.Id,
-                        wallIntersectionXyz.Multiply(distance1 - offset -
+                        wallIntersectionXyz.Multiply(distance - offset -
                                                      (currentWidth - cableTray.Width) / 2));
                 }
 
@@ -1207,15 +1204,15 @@ namespace ZALLATRA.Revit.Logic
             // Floors from this model and from loaded links are cached for the rest of the run.
             // They are kept only if their bottom lies above the point of the first call, and are
             // sorted by bottom elevation.
-            _floors ??= Document.GetElementsOfClass<RevitLinkInstance>().SelectMany(x =>
+            _floors ??= Document.GetElementsOfClass<RevitLinkInstance>().SelectMany(revitLinkInstance =>
                 {
-                    if (x.GetLinkDocument() is not { } document)
+                    if (revitLinkInstance.GetLinkDocument() is not { } document)
                     {
                         return Array.Empty<FloorProxy>();
                     }
 
                     return document.GetElementsOfClass<Floor>()
-                        .Select(floor => new FloorProxy(floor, x.GetTotalTransform()))
+                        .Select(floor => new FloorProxy(floor, revitLinkInstance.GetTotalTransform()))
                         .Where(x => x.BottomElevation > point.Z);
                 })
                 .Concat(Document.GetElementsOfClass<Floor>()
@@ -1378,7 +1375,7 @@ namespace ZALLATRA.Revit.Logic
         {
             var success = false;
 
-            var revitVersionHashCodes = cableTrays
+            var cableTrayIds = cableTrays
                 .Select(x => RevitVersionResolver.GetValue(x.Id))
                 .ToArray();
 
@@ -1388,7 +1385,7 @@ namespace ZALLATRA.Revit.Logic
                 // given trays. Ids of elements that no longer exist are skipped.
                 if (Document.GetElementAs<FamilyInstance>(id) is { } x &&
                     CoreCableTrayUtils.GetServiceData(x) is { } serviceData &&
-                    revitVersionHashCodes.Contains(serviceData.CableTrayId))
+                    cableTrayIds.Contains(serviceData.CableTrayId))
                 {
                     Document.Delete(x.Id);
                     success = true;
