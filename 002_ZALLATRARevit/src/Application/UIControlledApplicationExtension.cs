@@ -1,15 +1,4 @@
 using Autodesk.Revit.UI;
-using ZALLATRA.Logic.Application;
-using ZALLATRA.Logic.Model;
-using ZALLATRA.Logic.Utils;
-using ZALLATRA.Revit.AddIn.Commands;
-using ZALLATRA.Revit.Logic.Parameters;
-using ZALLATRA.Revit.Logic.Parameters.Shared;
-using ZALLATRA.Revit.Ribbon;
-using ZALLATRA.Revit.Updaters;
-using ZALLATRA.Revit.Utils.Updaters;
-using ZALLATRA.UI.Windows;
-using System.Runtime.CompilerServices;
 
 namespace ZALLATRA.Revit.Application
 {

@@ -3,11 +3,9 @@ using ZALLATRA.Revit.Logic.Parameters;
 using ZALLATRA.Revit.Resources;
 using ZALLATRA.Revit.Ribbon.Definitions;
 using ZALLATRA.UI.Windows;
-using System.Windows;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using static ZALLATRA.Logic.Model.Context;
-using ZALLATRA.Logic.Utils;
 
 namespace ZALLATRA.Revit.AddIn.Commands
 {

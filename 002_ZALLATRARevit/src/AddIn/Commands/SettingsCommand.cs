@@ -1,7 +1,6 @@
 using ZALLATRA.Revit.DependencyInjection;
 using ZALLATRA.Revit.Ribbon.Definitions;
 using ZALLATRA.UI.Windows;
-using System.Windows;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using static ZALLATRA.Logic.Model.Context;
